@@ -1,0 +1,97 @@
+using UnityEngine;
+/// <summary>
+/// Target goal: objectives met wins, objectives timed out lose.
+/// </summary>
+[System.Serializable]
+public class PuzzleInfoObjetivos : PuzzleInfo
+{
+
+	public int ObjetivosALograr;
+	public int ObjetivosLogrados;
+
+	public MoebColor objetivoActual;
+
+	public int ObjetivosFalladosParaPerder;
+	public int ObjetivosFallados;
+	
+	public float tiempoMaxParaCumplirObjetivo;
+	public float tiempoGastadoParaCumplirObjetivo;
+
+
+	// Use this for initialization
+	public PuzzleInfoObjetivos()
+	{
+		this.ObjetivosALograr = 10;
+		this.ObjetivosFalladosParaPerder = 10;
+	
+		this.tiempoMaxParaCumplirObjetivo = 7f;
+
+	}
+	
+	virtual public void PuzzleInfo () 
+	{
+	}
+	
+	public override void Construir()
+	{
+	}
+	
+	public override void CreateInitialCubes()
+	{
+	}
+	
+	public override void LogicaExtraPorFrame(float dTime){
+		
+		this.tiempoGastadoParaCumplirObjetivo+=dTime;
+		
+		// Each full tiempoMaxParaCumplirObjetivo seconds without reset counts one failure and
+		// restarts the timer.
+		if(this.tiempoGastadoParaCumplirObjetivo >= this.tiempoMaxParaCumplirObjetivo)
+		{
+			this.tiempoGastadoParaCumplirObjetivo = 0;
+			this.ObjetivosFallados++;
+		}
+		
+	}
+	
+	public override void EliminarCubo(MoebColor col){
+	}
+	
+	public override void EliminarConjunto(int num, MoebColor col){
+
+	}
+	
+	public override bool Win() 
+	{
+		return (ObjetivosLogrados >= ObjetivosALograr);
+		
+	}
+	
+	public override bool Loose()
+	{
+		return (ObjetivosFallados >= ObjetivosFalladosParaPerder);
+	}
+	
+	public override void ShowStartMessage()
+	{
+	}
+	
+	public override void ShowLostMessage()
+	{
+	
+	}
+	
+	public override void Restart(){
+	}
+	
+	public override void Randomize(TipoPuzzle tipo)
+	{
+	
+	}
+	
+	public override void EnGUI(){
+		
+	}
+	
+
+}
