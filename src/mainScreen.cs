@@ -24,9 +24,9 @@ public class mainScreen : MonoBehaviour
             Application.LoadLevel(Application.loadedLevel + 1);
         }
 
-        // Time.time is not clamped here but Lerp clamps t to 0..1, so the title slides from
-        // -margin to +margin during the first second after load and then stays at +margin.
-        mov = Mathf.Lerp(-margin, margin, Time.time);
+        // Lerp clamps t to 0..1, so the title slides from -margin to +margin during the first
+        // second after load and then stays at +margin.
+        mov = Mathf.Lerp(-margin, margin, Time.timeSinceLevelLoad);
         if (text != null)
         {
             // Blinks the start text on a 3 second cycle: hidden for the first 1.5 s of each cycle,

@@ -1,0 +1,43 @@
+using UnityEngine;
+using Xunit;
+
+public class LevelTests
+{
+	[Fact]
+	public void J12_RingIsTwistedAndPlacesThePlayerOnBothFaces()
+	{
+		Play.Start(3);
+		CreateMoeb cm = Play.Find<CreateMoeb>();
+		Assert.Equal(50, cm.ncubes);
+		for (int i = 0; i < cm.ncubes; i++) Assert.NotNull(GameObject.Find("moebcube_" + i));
+		Vector3 centre = (cm.cubes[0].transform.position + cm.cubes[25].transform.position) / 2;
+		Assert.True(Vector3.Distance(centre, Play.Pi.centroPuzzle) < 1e-3f);
+		// The strip turns half a turn over the ring: the last tile's up is nearly the first's reversed.
+		Assert.True(Vector3.Dot(cm.cubes[0].transform.up, cm.cubes[49].transform.up) < -0.95f);
+		Assert.True(Vector3.Distance(cm.GetPosProta(0.5f), cm.cubes[0].transform.position) < 1e-3f);
+		Vector3 upFront = cm.GetRotProta(10.5f) * Vector3.up, upBack = cm.GetRotProta(60.5f) * Vector3.up;
+		Assert.True(Vector3.Dot(upFront, cm.cubes[10].transform.up) > 0.99f);
+		Assert.True(Vector3.Dot(upFront, upBack) < -0.99f);
+		Play.Run("frames 5");
+		Transform prota = GameObject.Find("Prota").transform;
+		Assert.True(Vector3.Distance(prota.position, cm.GetPosProta(0) + prota.up * 0.1f) < 0.05f);
+		Assert.Contains("quit", Play.Run("press escape"));
+	}
+
+	[Fact]
+	public void J17_AStackOfThreeOfOneColourClears()
+	{
+		Play.Start(3);
+		RecordingPuzzle pi = new RecordingPuzzle();
+		Play.Pi = pi;
+		tileCube tile = Play.Tile(20);
+		GameObject[] cubes = { tile.AddCubeTop(MoebColor.blue), tile.AddCubeTop(MoebColor.blue), tile.AddCubeTop(MoebColor.blue) };
+		string printed = Play.Run("frames 40");
+		Assert.Equal(0, tile.cubeStack.Count);
+		Assert.Equal(new[] { "3 blue" }, pi.sets);
+		Assert.Contains("sound clear_blue", printed);
+		Assert.Equal(9300, ColocaProta.score);
+		Play.Run("frames 30");
+		Assert.All(cubes, c => Assert.True(c == null));
+	}
+}

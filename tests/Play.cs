@@ -1,0 +1,42 @@
+// Test helper: starts the example's scenes and runs its typed commands, keeping what it prints.
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+	static StringWriter output;
+
+	// Scene 0 runs until it loads the title, as the game starts; then the scene asked for loads.
+	public static void Start(int scene, int seed = 1)
+	{
+		Scenes.Setup();
+		output = new StringWriter();
+		Engine.Out = output;
+		UnityEngine.Random.seed = seed;
+		Engine.LoadLevel(0);
+		if (scene == 0) return;
+		while (Application.loadedLevel == 0) Engine.Frame();
+		if (scene > 1) Engine.LoadLevel(scene);
+	}
+
+	// Runs the commands and returns what they printed.
+	public static string Run(params string[] commands)
+	{
+		int from = output.GetStringBuilder().Length;
+		foreach (string c in commands) Program.Run(c);
+		return output.ToString().Substring(from);
+	}
+
+	public static T Find<T>() where T : Object { return (T)Object.FindObjectOfType(typeof(T)); }
+	public static PuzzleInfo Pi { get { return Find<NextPuzzle>().pi; } set { Find<NextPuzzle>().pi = value; } }
+	public static tileCube Tile(int i) { return (tileCube)GameObject.Find("moebcube_" + i).GetComponent(typeof(tileCube)); }
+}
+
+// A puzzle that records the sets it is told of.
+class RecordingPuzzle : PuzzleInfo
+{
+	public readonly System.Collections.Generic.List<string> sets = new System.Collections.Generic.List<string>();
+	public override void EliminarConjunto(int num, MoebColor col) { sets.Add(num + " " + col); }
+}
