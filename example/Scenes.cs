@@ -88,14 +88,26 @@ public static class Scenes
 		models = new GameObject[] { Obj("star", Vector3.one), Obj("gem", Vector3.one), Obj("flag", Vector3.one) };
 		foreach (GameObject m in models) Add<Renderer>(m);
 
-		tileSelector = Obj("tileSelector", new Vector3(1, 0.2f, 1), "tile");
-		Add<tileMovement>(tileSelector).tile = tileSelector;
-		Add<Renderer>(Child(tileSelector, "face", Vector3.zero));
-		Box(tileSelector, Vector3.one);
-		Add<ParticleSystem>(tileSelector);
+		// Two alike floor tile assets that name each other as the tile to lay, so that a laid tile
+		// is always cloned from a full-size asset (a reference to its own prefab would point at
+		// the clone).
+		tileSelector = FloorTile();
+		GameObject twin = FloorTile();
+		twin.GetComponent<tileMovement>().tile = tileSelector;
+		tileSelector.GetComponent<tileMovement>().tile = twin;
 
 		foreach (GameObject p in new[] { cube, ringTile, titleTile, plainTile, boss, bullet, cannon, punto, tileSelector }) Engine.MakePrefab(p);
 		foreach (GameObject m in models) Engine.MakePrefab(m);
+	}
+
+	static GameObject FloorTile()
+	{
+		GameObject t = Obj("tileSelector", new Vector3(1, 0.2f, 1), "tile");
+		Add<tileMovement>(t);
+		Add<Renderer>(Child(t, "face", Vector3.zero));
+		Box(t, Vector3.one);
+		Add<ParticleSystem>(t);
+		return Engine.MakePrefab(t);
 	}
 
 	static GameObject RingTile(bool mainScreen)
@@ -165,7 +177,7 @@ public static class Scenes
 		GameObject cubeman = Child(prota, "cubeman", Vector3.zero);
 		Add<Animation>(cubeman);
 		Add<Renderer>(Child(cubeman, "Box001", Vector3.zero));
-		Box(prota, Vector3.one);
+		Box(prota, new Vector3(1, 1.8f, 1));
 		Add<Rigidbody>(prota).useGravity = false;
 		GameObject cam = Child(prota, "Camera", Vector3.zero);
 		cam.tag = "MainCamera";
@@ -191,7 +203,9 @@ public static class Scenes
 			next.kindOfLevel = (TipoPuzzle)k;
 			next.difficulty = difficulties[k];
 			Add<Renderer>(door);
-			Box(door, new Vector3(6, 2, 48), true);
+			// A thin slab over the platform at the player's waist: out of reach of the tiles' upward
+			// probes (1 unit), so that only the player stands in it.
+			Box(door, new Vector3(6, 0.1f, 48), true).center = new Vector3(0, 0.36f, 0);
 			GameObject npc = Child(group, "NPC", new Vector3(2.5f, 0, 0));
 			Add<animNPC>(npc);
 			Add<Renderer>(Child(npc, "text", Vector3.zero));

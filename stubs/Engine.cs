@@ -14,7 +14,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> pendingWake = new List<MonoBehaviour>();
 		static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<Tuple<Type, string, Type>, MethodInfo> methods = new Dictionary<Tuple<Type, string, Type>, MethodInfo>();
 		static int building, version, cachedVersion = -1;
 		static readonly Dictionary<Type, List<Component>> found = new Dictionary<Type, List<Component>>();
 		static List<GameObject> live;
@@ -109,6 +109,7 @@ namespace UnityEngine
 		// Look-ups are kept until an object or component comes, goes or is switched on or off;
 		// a list handed out is never changed afterwards.
 		internal static void Changed() { version++; }
+		internal static int Version { get { return version; } }
 
 		internal static List<GameObject> LiveObjects()
 		{
@@ -143,7 +144,7 @@ namespace UnityEngine
 		// argument, or one without parameters.
 		static MethodInfo Method(Type type, string name, object arg, bool hasArg)
 		{
-			string key = type.FullName + "." + name + "/" + (hasArg ? (arg == null ? "null" : arg.GetType().FullName) : "");
+			var key = Tuple.Create(type, name, hasArg ? (arg == null ? typeof(void) : arg.GetType()) : null);
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			MethodInfo none = null;

@@ -134,7 +134,7 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
-				if (f.IsNotSerialized || f.IsInitOnly || !Copied(f.FieldType)) continue;
+				if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || !Copied(f.FieldType)) continue;
 				object v = f.GetValue(source);
 				if (v is Object) v = map((Object)v);
 				else if (v is Array)

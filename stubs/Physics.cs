@@ -7,23 +7,24 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public Vector3 size = Vector3.one;
+		public Vector3 size = Vector3.one, center = Vector3.zero;
 		public bool isTrigger;
 
 		// The world box around the collider's box, turned and scaled with its object.
 		Bounds box;
-		Vector3 boxSize;
+		Vector3 boxSize, boxCenter;
 		int boxAt = -1;
 		public Bounds bounds
 		{
 			get
 			{
-				if (boxAt >= transform.Newest && boxSize == size) return box;
+				if (boxAt >= transform.Newest && boxSize == size && boxCenter == center) return box;
 				boxAt = Transform.clock;
 				boxSize = size;
-				Bounds b = new Bounds(transform.TransformPoint(-size / 2), Vector3.zero);
+				boxCenter = center;
+				Bounds b = new Bounds(transform.TransformPoint(center - size / 2), Vector3.zero);
 				for (int i = 1; i < 8; i++)
-					b.Encapsulate(transform.TransformPoint(new Vector3((i & 1) == 0 ? -size.x / 2 : size.x / 2, (i & 2) == 0 ? -size.y / 2 : size.y / 2, (i & 4) == 0 ? -size.z / 2 : size.z / 2)));
+					b.Encapsulate(transform.TransformPoint(center + new Vector3((i & 1) == 0 ? -size.x / 2 : size.x / 2, (i & 2) == 0 ? -size.y / 2 : size.y / 2, (i & 4) == 0 ? -size.z / 2 : size.z / 2)));
 				return box = b;
 			}
 		}
@@ -79,10 +80,11 @@ namespace UnityEngine
 			Rigidbody[] bodies = all.ConvertAll(c => ((Collider)c).Body).ToArray();
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
-				for (int j = i + 1; j < all.Count; j++)
+				for (int j = 0; j < all.Count && (object)bodies[i] != null; j++)
 				{
-					if (((object)bodies[i] == null && (object)bodies[j] == null) || bodies[i] == bodies[j] || !boxes[i].Intersects(boxes[j])) continue;
-					Collider a = (Collider)all[i], b = (Collider)all[j];
+					// Each pair once: a body's collider with every collider not earlier and bodied.
+					if (j == i || ((object)bodies[j] != null && j < i) || ReferenceEquals(bodies[i], bodies[j]) || !boxes[i].Intersects(boxes[j])) continue;
+					Collider a = (Collider)all[Math.Min(i, j)], b = (Collider)all[Math.Max(i, j)];
 					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
 					now.Add(pair);
 					bool first = !touching.Contains(pair);
@@ -102,36 +104,75 @@ namespace UnityEngine
 			if (!a.Gone && !b.Gone) Engine.Send(b.gameObject, message, arg(a), true, false);
 		}
 
+		// The boxes of every collider, kept while no transform and no object has changed, and filed
+		// by the 2x2 columns (x, z) they cover so that a short ray looks only at its own columns.
+		static Collider[] rayColliders;
+		static Bounds[] rayBoxes;
+		static Dictionary<long, List<int>> columns = new Dictionary<long, List<int>>();
+		static int rayClock = -1, rayVersion = -1;
+		const float Column = 2;
+
+		static long Key(int cx, int cz) { return ((long)cx << 32) ^ (uint)cz; }
+		static int Cell(float v) { return (int)Math.Floor(v / Column); }
+
+		static void FileBoxes()
+		{
+			rayColliders = Engine.FindComponents(typeof(Collider)).ConvertAll(c => (Collider)c).ToArray();
+			rayBoxes = Array.ConvertAll(rayColliders, c => c.bounds);
+			columns = new Dictionary<long, List<int>>();
+			for (int i = 0; i < rayBoxes.Length; i++)
+			{
+				Vector3 lo = rayBoxes[i].min, hi = rayBoxes[i].max;
+				if (float.IsInfinity(lo.x) || float.IsInfinity(hi.x) || hi.x - lo.x > 1000 || hi.z - lo.z > 1000) continue;
+				for (int cx = Cell(lo.x); cx <= Cell(hi.x); cx++)
+					for (int cz = Cell(lo.z); cz <= Cell(hi.z); cz++)
+					{
+						List<int> list;
+						if (!columns.TryGetValue(Key(cx, cz), out list)) columns[Key(cx, cz)] = list = new List<int>();
+						list.Add(i);
+					}
+			}
+			rayClock = Transform.clock;
+			rayVersion = Engine.Version;
+		}
+
 		// The nearest collider whose box the ray enters within the distance; a box that holds the
 		// origin is not hit.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
 		{
+			if (rayClock != Transform.clock || rayVersion != Engine.Version) FileBoxes();
 			hit = new RaycastHit();
-			Vector3 d = direction.normalized;
+			Vector3 d = direction.normalized, end = origin + d * maxDistance;
 			float best = maxDistance;
-			foreach (Component c in Engine.FindComponents(typeof(Collider)))
-			{
-				Bounds b = ((Collider)c).bounds;
-				if (b.Contains(origin)) continue;
-				float enter = 0, exit = float.MaxValue;
-				Vector3 lo = b.min, hi = b.max;
-				float[] o = { origin.x, origin.y, origin.z }, dv = { d.x, d.y, d.z }, l = { lo.x, lo.y, lo.z }, h = { hi.x, hi.y, hi.z };
-				bool miss = false;
-				for (int k = 0; k < 3 && !miss; k++)
+			HashSet<int> seen = new HashSet<int>();
+			for (int cx = Cell(Math.Min(origin.x, end.x)); cx <= Cell(Math.Max(origin.x, end.x)); cx++)
+				for (int cz = Cell(Math.Min(origin.z, end.z)); cz <= Cell(Math.Max(origin.z, end.z)); cz++)
 				{
-					if (Math.Abs(dv[k]) < 1e-8f) { miss = o[k] < l[k] || o[k] > h[k]; continue; }
-					float t1 = (l[k] - o[k]) / dv[k], t2 = (h[k] - o[k]) / dv[k];
-					enter = Math.Max(enter, Math.Min(t1, t2));
-					exit = Math.Min(exit, Math.Max(t1, t2));
-					miss = enter > exit;
+					List<int> list;
+					if (!columns.TryGetValue(Key(cx, cz), out list)) continue;
+					foreach (int i in list)
+					{
+						if (!seen.Add(i) || rayBoxes[i].Contains(origin)) continue;
+						Vector3 lo = rayBoxes[i].min, hi = rayBoxes[i].max;
+						float enter = 0, exit = float.MaxValue;
+						if (!Slab(origin.x, d.x, lo.x, hi.x, ref enter, ref exit) || !Slab(origin.y, d.y, lo.y, hi.y, ref enter, ref exit)
+							|| !Slab(origin.z, d.z, lo.z, hi.z, ref enter, ref exit) || enter > best) continue;
+						best = enter;
+						hit.collider = rayColliders[i];
+						hit.distance = enter;
+						hit.point = origin + d * enter;
+					}
 				}
-				if (miss || enter > best) continue;
-				best = enter;
-				hit.collider = (Collider)c;
-				hit.distance = enter;
-				hit.point = origin + d * enter;
-			}
-			return hit.collider != null;
+			return (object)hit.collider != null;
+		}
+
+		static bool Slab(float o, float d, float lo, float hi, ref float enter, ref float exit)
+		{
+			if (Math.Abs(d) < 1e-8f) return o >= lo && o <= hi;
+			float t1 = (lo - o) / d, t2 = (hi - o) / d;
+			enter = Math.Max(enter, Math.Min(t1, t2));
+			exit = Math.Min(exit, Math.Max(t1, t2));
+			return enter <= exit;
 		}
 	}
 }

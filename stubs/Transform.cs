@@ -16,9 +16,10 @@ namespace UnityEngine
 		internal static int clock;
 		void Touch() { stamp = ++clock; }
 
-		public Vector3 localPosition { get { return pos; } set { pos = value; Touch(); } }
-		public Quaternion localRotation { get { return rot; } set { rot = value; Touch(); } }
-		public Vector3 localScale { get { return scale; } set { scale = value; Touch(); } }
+		public Vector3 localPosition { get { return pos; } set { if (!Same(pos, value)) { pos = value; Touch(); } } }
+		public Quaternion localRotation { get { return rot; } set { if (rot.x != value.x || rot.y != value.y || rot.z != value.z || rot.w != value.w) { rot = value; Touch(); } } }
+		public Vector3 localScale { get { return scale; } set { if (!Same(scale, value)) { scale = value; Touch(); } } }
+		static bool Same(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
 		internal int Newest { get { return parentTransform == null ? stamp : Math.Max(stamp, parentTransform.Newest); } }
 
 		public Transform parent
