@@ -92,13 +92,13 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		const float ClipLength = 1;
-		string current, queued, lastStarted;
+		string current, lastStarted;
+		readonly System.Collections.Generic.List<string> queued = new System.Collections.Generic.List<string>();
 		float startTime;
 
 		void Begin(string clip)
 		{
 			current = clip;
-			queued = null;
 			startTime = Time.time;
 			if (clip != lastStarted) Engine.Log("anim " + name + " " + clip);
 			lastStarted = clip;
@@ -107,13 +107,20 @@ namespace UnityEngine
 
 		internal void Tick()
 		{
-			if (current != null && !Playing) { current = null; if (queued != null) Begin(queued); }
+			if (current == null || Playing) return;
+			current = null;
+			if (queued.Count > 0) { Begin(queued[0]); queued.RemoveAt(0); }
 		}
 
-		public bool Play(string clip) { Begin(clip); return true; }
-		public void CrossFade(string clip) { Begin(clip); }
-		public void CrossFade(string clip, float fadeLength, PlayMode mode) { Begin(clip); }
-		public void PlayQueued(string clip) { if (Playing) queued = clip; else Begin(clip); }
+		public bool Play(string clip) { queued.Clear(); Begin(clip); return true; }
+		public void CrossFade(string clip) { Play(clip); }
+		public void CrossFade(string clip, float fadeLength, PlayMode mode) { Play(clip); }
+		// A clip asked for again while it is already last in the queue is not queued twice.
+		public void PlayQueued(string clip)
+		{
+			if (!Playing) Begin(clip);
+			else if (queued.Count == 0 || queued[queued.Count - 1] != clip) queued.Add(clip);
+		}
 		public void CrossFadeQueued(string clip) { PlayQueued(clip); }
 		public bool IsPlaying(string clip) { return Playing && current == clip; }
 	}
