@@ -50,5 +50,6 @@ public class moveTiles : MonoBehaviour
 
 	virtual public void OnGUI()
 	{
+		GUI.DrawTexture(new Rect((Screen.width - logo.width) / 2, posY, logo.width, logo.height), logo);
 	}
 }

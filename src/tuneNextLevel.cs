@@ -34,6 +34,7 @@ public class tuneNextLevel : MonoBehaviour
 		{
 			CreateConseguirComboPuzzle(difficulty);
 		}
+		((NextPuzzle)FindObjectOfType(typeof(NextPuzzle))).pi.dificultad = (int)difficulty;
 		GameObject nextPuzzleText = GameObject.Find("NextPuzzle");
 		 nextPuzzleText.guiText.text = string.Empty;
 	}
