@@ -245,7 +245,7 @@ public static class Scenes
 		cp.sounds = System.Array.ConvertAll(clips, n => new AudioClip(n, 0.5f));
 		Rigidbody rb = Add<Rigidbody>(prota);
 		rb.useGravity = false;
-		rb.drag = 5;
+		rb.drag = 20;
 		Box(prota, new Vector3(0.5f, 0.5f, 0.5f), true);
 
 		MochilaCubes bag = Add<MochilaCubes>(Obj("MochilaCubes", Vector3.one));

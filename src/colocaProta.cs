@@ -382,6 +382,7 @@ public class ColocaProta : MonoBehaviour {
 			MoebColor c = (MoebColor)mochilaCubes.Pop ();
 			
 			tl.AddCubePosRel(c,numAlturaPlaceHolder); 
+			ReprodSonidoPonerPieza(c);
 			posarcub=true;
 
 		}

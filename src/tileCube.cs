@@ -199,6 +199,7 @@ public class tileCube : MonoBehaviour
                             ColocaProta.hasFetLinea = true;
                             somethingDesaparece = true;
                         }
+                        ((NextPuzzle)GameObject.FindObjectOfType(typeof(NextPuzzle))).pi.EliminarConjunto(ncoincidences, last);
                         return true;
                     }
                     else

@@ -229,12 +229,15 @@ public class tileList : MonoBehaviour
 
             }
 
-            tilae--;
+            // The run reaches the last tile of the second pass: tiles up to tilae, at that pass's
+            // height.
+            tilae++;
 
             if (ncoincidences >= groupsOf && last != (MoebColor)(-1))
             {
                 for (int j = 1; j <= ncoincidences; j++)
-                    ((tileCube)tiles[tilae - j].GetComponent(typeof(tileCube))).removeAt(alt_rel, blockTime, true);
+                    ((tileCube)tiles[tilae - j].GetComponent(typeof(tileCube))).removeAt(-alt_rel - 1, blockTime, true);
+                ((NextPuzzle)GameObject.FindObjectOfType(typeof(NextPuzzle))).pi.EliminarConjunto(ncoincidences, last);
                 ColocaProta.hasFetLinea = true;
                 somethingDesaparece = true;
             }

@@ -132,8 +132,7 @@ public class HubTests
 		Assert.Equal(new[] { "green", "red", "yellow", "blue" }, Icons(Play.Run("press u", "press i", "press o", "press p", "frames 30", "show")));
 		string popping = Play.Run("press k", "frames 10", "show");
 		Assert.Equal("green", Icons(popping)[0]);
-		string width = IconLines(popping)[0].Split('(', ')')[1].Split(',')[2];
-		Assert.InRange(float.Parse(width, System.Globalization.CultureInfo.InvariantCulture), 1, 45);
+		Assert.InRange(Play.Width(string.Join("\n", IconLines(popping)), "green"), 1, 45);
 		Assert.Equal(new[] { "red", "yellow", "blue" }, Icons(Play.Run("frames 30", "show")));
 		string before = Play.Run("show").Split('\n')[2];
 		bool changed = false;

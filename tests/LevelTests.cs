@@ -40,4 +40,35 @@ public class LevelTests
 		Play.Run("frames 30");
 		Assert.All(cubes, c => Assert.True(c == null));
 	}
+
+	[Fact]
+	public void Clearing_AMidStackRunTellsThePuzzleAndKeepsTheCubeAbove()
+	{
+		Play.Start(3);
+		RecordingPuzzle pi = new RecordingPuzzle();
+		Play.Pi = pi;
+		tileCube tile = Play.Tile(20);
+		foreach (MoebColor c in new[] { MoebColor.red, MoebColor.red, MoebColor.red, MoebColor.blue }) tile.AddCubeTop(c);
+		Play.Run("frames 60");
+		Assert.Equal(new[] { "3 red" }, pi.sets);
+		Assert.Equal(1, tile.cubeStack.Count);
+		Assert.Equal(MoebColor.blue, tile.getColorAt(0));
+	}
+
+	[Fact]
+	public void Clearing_ARowRunEndingTheSecondPassTakesItsOwnCubesAndTellsThePuzzle()
+	{
+		Play.Start(3);
+		RecordingPuzzle pi = new RecordingPuzzle();
+		Play.Pi = pi;
+		// The second pass reads the tiles' tops (height 0) after the first pass's bottoms (-1).
+		for (int i = 47; i < 50; i++) Play.Tile(i).AddCubeTop(MoebColor.red);
+		Play.Tile(46).AddCubeBot(MoebColor.blue);
+		Play.Tile(47).AddCubeBot(MoebColor.blue);
+		Play.Run("frames 60");
+		Assert.Equal(new[] { "3 red" }, pi.sets);
+		for (int i = 47; i < 50; i++) Assert.Equal(0, Play.Tile(i).getNumCubsTop());
+		Assert.Equal(MoebColor.blue, Play.Tile(46).getColorAt(-1));
+		Assert.Equal(MoebColor.blue, Play.Tile(47).getColorAt(-1));
+	}
 }

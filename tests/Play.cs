@@ -29,14 +29,25 @@ static class Play
 		return output.ToString().Substring(from);
 	}
 
+	// The width of the first drawn texture of that name in a `show`.
+	public static float Width(string shown, string texture)
+	{
+		foreach (string line in shown.Split('\n'))
+			if (line.StartsWith("texture " + texture + " at"))
+				return float.Parse(line.Split('(', ')')[1].Split(',')[2], System.Globalization.CultureInfo.InvariantCulture);
+		return 0;
+	}
+
 	public static T Find<T>() where T : Object { return (T)Object.FindObjectOfType(typeof(T)); }
 	public static PuzzleInfo Pi { get { return Find<NextPuzzle>().pi; } set { Find<NextPuzzle>().pi = value; } }
 	public static tileCube Tile(int i) { return (tileCube)GameObject.Find("moebcube_" + i).GetComponent(typeof(tileCube)); }
 }
 
-// A puzzle that records the sets it is told of.
+// A puzzle that records the sets it is told of, and is won when a test says so.
 class RecordingPuzzle : PuzzleInfo
 {
 	public readonly System.Collections.Generic.List<string> sets = new System.Collections.Generic.List<string>();
+	public bool won;
 	public override void EliminarConjunto(int num, MoebColor col) { sets.Add(num + " " + col); }
+	public override bool Win() { return won; }
 }

@@ -1,0 +1,171 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The player in the level (scene 3): running, steps, pound, pick up, drop, HUD, camera, the end.
+public class PlayerTests
+{
+	static ColocaProta Cp { get { return Play.Find<ColocaProta>(); } }
+	static MochilaCubes Bag { get { return Play.Find<MochilaCubes>(); } }
+
+	// The level with a quiet puzzle, settled.
+	static RecordingPuzzle Level()
+	{
+		Play.Start(3);
+		RecordingPuzzle pi = new RecordingPuzzle();
+		Play.Pi = pi;
+		Play.Run("frames 5");
+		return pi;
+	}
+
+	[Fact]
+	public void J13_RunsAlongTheStripJumpsOneCubeStepsIsBlockedByHigherAndTurns()
+	{
+		Level();
+		Play.Tile(3).AddCubeTop(MoebColor.red);
+		Play.Tile(7).AddCubeTop(MoebColor.blue);
+		Play.Tile(7).AddCubeTop(MoebColor.green);
+		Assert.Contains("anim model run", Play.Run("frames 30", "hold d", "frames 12", "release d", "frames 5"));
+		Assert.Equal(2.4f, Cp.pos_lin, 2);
+		Assert.Contains("anim model jump", Play.Run("hold d", "frames 6", "release d", "frames 60"));
+		Assert.Equal(0.5f, Vector3.Dot(Cp.transform.position - Play.Tile(3).transform.position, Cp.transform.up), 1);
+		Play.Run("hold d", "frames 40", "release d", "frames 60", "hold d", "frames 20", "release d");
+		Assert.InRange(Cp.pos_lin, 6.5f, 7f);
+		Vector3 facing = Cp.model.transform.forward;
+		Play.Run("hold a", "frames 3", "release a");
+		Assert.True(Vector3.Dot(facing, Cp.model.transform.forward) < -0.99f);
+		Assert.False(Cp.right);
+		// Past one lap the player runs on the other face of the same tiles.
+		Cp.pos_lin = 49.7f;
+		Play.Run("hold d", "frames 3", "release d", "frames 1");
+		Assert.InRange(Cp.pos_lin, 50f, 51f);
+		Assert.True(Vector3.Dot(Cp.transform.up, Play.Tile(0).transform.up) < -0.9f);
+	}
+
+	[Fact]
+	public void J14_GroundPoundKnocksTheCubeUnderfootThroughAfterAShortWhile()
+	{
+		Level();
+		Play.Tile(0).AddCubeTop(MoebColor.red);
+		Play.Run("frames 30");
+		string pound = Play.Run("press space", "frames 5");
+		Assert.Contains("sound pound", pound);
+		Assert.Contains("anim model push", pound);
+		Assert.Equal(0, Play.Tile(0).zeroIndex);
+		Assert.Contains("sound hit_red", Play.Run("frames 10"));
+		Assert.Equal(1, Play.Tile(0).getNumCubsBot());
+		Assert.Equal(0, Play.Tile(0).getNumCubsTop());
+	}
+
+	[Fact]
+	public void J15_PickUpTakesTheNeighbourAtFootHeightOrCannot()
+	{
+		Level();
+		Play.Tile(1).AddCubeTop(MoebColor.yellow);
+		Assert.Contains("anim model get", Play.Run("frames 30", "press Fire2", "frames 30"));
+		Assert.Equal(MoebColor.yellow, (MoebColor)Bag.GetTop());
+		Assert.Equal(0, Play.Tile(1).cubeStack.Count);
+		Assert.Contains("anim model cantDoThat", Play.Run("press Fire2", "frames 60"));
+		Play.Tile(1).AddCubeTop(MoebColor.red);
+		for (int i = 0; i < 4; i++) Bag.Push(MoebColor.blue);
+		Assert.Contains("anim model cantDoThat", Play.Run("frames 30", "press Fire2", "frames 2"));
+		Assert.Equal(1, Play.Tile(1).cubeStack.Count);
+	}
+
+	[Fact]
+	public void J16_DropPlacesTheTopCubeUnderfootWithItsSound()
+	{
+		Level();
+		Bag.Push(MoebColor.green);
+		Bag.Push(MoebColor.blue);
+		string drop = Play.Run("frames 30", "press s", "frames 60");
+		Assert.Contains("anim model drop", drop);
+		Assert.Contains("sound place_blue", drop);
+		Assert.Equal(1, Play.Tile(0).getNumCubsTop());
+		Assert.Equal(MoebColor.blue, Play.Tile(0).getColorAt(0));
+		Assert.Equal(MoebColor.green, (MoebColor)Bag.GetTop());
+		Assert.Equal(0.5f, Vector3.Dot(Cp.transform.position - Play.Tile(0).transform.position, Cp.transform.up), 1);
+	}
+
+	[Fact]
+	public void J18_NewRandomCubesComeOnlyWhereThePuzzleAsksForThem()
+	{
+		Play.Start(3);
+		Play.Pi.tiempoGeneracionRandom = 1;
+		Play.Pi.generarCubosRandom = false;
+		Play.Run("frames 60");
+		Assert.Empty(Object.FindObjectsOfType(typeof(ColorCube)));
+		Play.Pi.generarCubosRandom = true;
+		Play.Run("frames 50");
+		Assert.True(Object.FindObjectsOfType(typeof(ColorCube)).Length > 10);
+	}
+
+	[Fact]
+	public void J19_BackpackHudShowsTheIconsTopOneGrowingOnPushAndShrinkingOnPop()
+	{
+		Level();
+		Bag.Push(MoebColor.red);
+		Play.Run("frames 30");
+		Bag.Push(MoebColor.yellow);
+		string growing = Play.Run("frames 5", "show");
+		Assert.Contains("texture yellow at (", growing);
+		Assert.Contains("texture red at (", growing);
+		Assert.True(growing.IndexOf("texture yellow at (") < growing.IndexOf("texture red at ("));
+		Assert.InRange(Play.Width(growing, "yellow"), 1, 45);
+		Assert.InRange(Play.Width(Play.Run("frames 25", "show"), "yellow"), 51, 54);
+		Bag.Pop();
+		Assert.Equal(2, Bag.Size());
+		Assert.InRange(Play.Width(Play.Run("frames 10", "show"), "yellow"), 1, 45);
+		Assert.DoesNotContain("texture yellow", Play.Run("frames 30", "show"));
+		Assert.Equal(1, Bag.Size());
+	}
+
+	[Fact]
+	public void J20_LevelCameraOrbitsAndZoomsWithinBounds()
+	{
+		Level();
+		Transform cam = GameObject.Find("Camera").transform;
+		Play.Run("mouse 0 0 100", "frames 1");
+		Assert.Equal(1.3f, Vector3.Distance(cam.position, Cp.transform.position), 2);
+		Play.Run("mouse 0 0 -100", "frames 1");
+		Assert.Equal(40f, Vector3.Distance(cam.position, Cp.transform.position), 2);
+		Vector3 before = cam.forward;
+		Play.Run("mouse 10 0 0", "frames 1");
+		Assert.True(Vector3.Dot(before, cam.forward) < 0.95f);
+	}
+
+	[Fact]
+	public void J21_WinOrGiveUpPlaysItsAnimationThenFadesBackToTheHub()
+	{
+		RecordingPuzzle pi = Level();
+		pi.won = true;
+		string won = Play.Run("frames 100");
+		Assert.Contains("you win!", won);
+		Assert.Contains("anim model victory", won);
+		Assert.DoesNotContain("scene 2", won);
+		Assert.Contains("scene 2 hub", Play.Run("frames 120"));
+
+		Level();
+		string lost = Play.Run("press backspace", "frames 100");
+		Assert.Contains("you lose!", lost);
+		Assert.Contains("anim model defeat", lost);
+		Assert.Contains("anim model defeatBreath", lost);
+		Play.Run("frames 60");
+		Assert.True(Play.Find<NextLevelSelection>().fade_in);
+		Assert.Contains("scene 2 hub", Play.Run("frames 60"));
+	}
+
+	[Fact]
+	public void J28_AnRpcColourShowsTheHeldCubeHalfSeeThrough()
+	{
+		Level();
+		Play.Run("send Prota FesCoses 2");
+		Material held = Cp.cubo.renderer.material;
+		Assert.True(Cp.cubo.renderer.enabled);
+		Assert.Equal(0.7f, held.color.a, 3);
+		Assert.Equal(ColorCube.GetColor(MoebColor.blue).b, held.color.b, 3);
+		Play.Run("send Prota FesCoses -1");
+		Assert.Contains(new[] { MoebColor.red, MoebColor.green, MoebColor.blue, MoebColor.yellow },
+			c => Mathf.Abs(ColorCube.GetColor(c).r - held.color.r) < 1e-3f && Mathf.Abs(ColorCube.GetColor(c).g - held.color.g) < 1e-3f);
+	}
+}
