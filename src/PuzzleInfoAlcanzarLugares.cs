@@ -115,7 +115,9 @@ public class PuzzleInfoAlcanzarLugares : PuzzleInfo {
 				left++;
 		}
 		
-		guiText.text = "Left: " + left;
+		// Once none is left, Win has put its text there this frame.
+		if(left > 0)
+			guiText.text = "Left: " + left;
 	}
 	
 	//Situaciones de victoria o derrota

@@ -6,6 +6,9 @@ public class PuzzleInfoElimPiezas : PuzzleInfo
 	public int npiezasTotal;
 	public int npiezasActual;
 	
+	//colores de la configuracion final, resuelta
+	private System.Collections.Generic.List<MoebColor> configFinal = new System.Collections.Generic.List<MoebColor>();
+	
 	virtual public void PuzzleInfoPuntosEnSegundos () 
 	{
 	}
@@ -14,14 +17,32 @@ public class PuzzleInfoElimPiezas : PuzzleInfo
 	{
 	}
 	
+	/// <summary>
+	/// The finished configuration: ngrupos groups of tamanoAgrupacion cubes of one available colour
+	/// each, and ncubos_extra more cubes, each of a colour that a group has, so every colour present
+	/// can be cleared.
+	/// </summary>
 	virtual public void CrearConfigFinal(int ngrupos, int ncubos_extra)
 	{
-		
+		configFinal.Clear();
+		for(int i = 0; i < ngrupos; i++){
+			MoebColor col = this.ColorDisponibleRandom();
+			for(int j = 0; j < this.tamanoAgrupacion; j++)
+				configFinal.Add(col);
+		}
+		int cubosGrupos = configFinal.Count;
+		for(int i = 0; i < ncubos_extra && cubosGrupos > 0; i++)
+			configFinal.Add(configFinal[Random.Range(0, cubosGrupos)]);
 	}
 	
+	/// <summary>
+	/// Scatters the finished configuration over the ring, so play begins with it undone.
+	/// </summary>
 	virtual public void ModificarConfigFinal()
 	{
-		
+		tileList tl = (tileList) Object.FindObjectOfType(typeof(tileList));
+		foreach(MoebColor col in configFinal)
+			tl.afegirCubRandom(col);
 	}
 	
 	public override void CreateInitialCubes()

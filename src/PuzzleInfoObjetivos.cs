@@ -38,6 +38,14 @@ public class PuzzleInfoObjetivos : PuzzleInfo
 	
 	public override void CreateInitialCubes()
 	{
+		tileList tl = (tileList) Object.FindObjectOfType(typeof(tileList));
+		if(this.bloquesInicialesRandom){
+			for(int i = 0; i<this.dificultad;i++)
+				tl.generaCubes(this.coloresDisponibles);
+		}
+		// Sets cleared while the cubes were generated do not count.
+		this.ObjetivosLogrados = 0;
+		this.objetivoActual = this.ColorDisponibleRandom();
 	}
 	
 	public override void LogicaExtraPorFrame(float dTime){
@@ -58,7 +66,11 @@ public class PuzzleInfoObjetivos : PuzzleInfo
 	}
 	
 	public override void EliminarConjunto(int num, MoebColor col){
-
+		if(col == this.objetivoActual){
+			this.ObjetivosLogrados++;
+			this.tiempoGastadoParaCumplirObjetivo = 0;
+			this.objetivoActual = this.ColorDisponibleRandom();
+		}
 	}
 	
 	public override bool Win() 
@@ -90,6 +102,8 @@ public class PuzzleInfoObjetivos : PuzzleInfo
 	}
 	
 	public override void EnGUI(){
+		
+		GUI.Label(new Rect (0,0,500, 100), objetivoActual+": "+ObjetivosLogrados+" / "+ObjetivosALograr);
 		
 	}
 	

@@ -27,9 +27,7 @@ public class LevelTests
 	[Fact]
 	public void J17_AStackOfThreeOfOneColourClears()
 	{
-		Play.Start(3);
-		RecordingPuzzle pi = new RecordingPuzzle();
-		Play.Pi = pi;
+		RecordingPuzzle pi = Play.Level();
 		tileCube tile = Play.Tile(20);
 		GameObject[] cubes = { tile.AddCubeTop(MoebColor.blue), tile.AddCubeTop(MoebColor.blue), tile.AddCubeTop(MoebColor.blue) };
 		string printed = Play.Run("frames 40");
@@ -44,9 +42,7 @@ public class LevelTests
 	[Fact]
 	public void Clearing_AMidStackRunTellsThePuzzleAndKeepsTheCubeAbove()
 	{
-		Play.Start(3);
-		RecordingPuzzle pi = new RecordingPuzzle();
-		Play.Pi = pi;
+		RecordingPuzzle pi = Play.Level();
 		tileCube tile = Play.Tile(20);
 		foreach (MoebColor c in new[] { MoebColor.red, MoebColor.red, MoebColor.red, MoebColor.blue }) tile.AddCubeTop(c);
 		Play.Run("frames 60");
@@ -58,9 +54,7 @@ public class LevelTests
 	[Fact]
 	public void Clearing_ARowRunEndingTheSecondPassTakesItsOwnCubesAndTellsThePuzzle()
 	{
-		Play.Start(3);
-		RecordingPuzzle pi = new RecordingPuzzle();
-		Play.Pi = pi;
+		RecordingPuzzle pi = Play.Level();
 		// The second pass reads the tiles' tops (height 0) after the first pass's bottoms (-1).
 		for (int i = 47; i < 50; i++) Play.Tile(i).AddCubeTop(MoebColor.red);
 		Play.Tile(46).AddCubeBot(MoebColor.blue);

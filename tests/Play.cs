@@ -21,6 +21,36 @@ static class Play
 		if (scene > 1) Engine.LoadLevel(scene);
 	}
 
+	// The level with a puzzle that records its sets, settled.
+	public static RecordingPuzzle Level()
+	{
+		Start(3);
+		RecordingPuzzle pi = new RecordingPuzzle();
+		Pi = pi;
+		Program.Run("frames 5");
+		return pi;
+	}
+
+	// A door's puzzle: the player opens the door of that kind and, without waiting for its
+	// swing, goes through as protaMovement does; runs until the level has loaded.
+	public static PuzzleInfo Puzzle(TipoPuzzle kind)
+	{
+		Start(2);
+		Engine.Frame();
+		protaMovement pm = Find<protaMovement>();
+		pm.openDoor(GameObject.Find("Door " + ((int)kind + 1)).transform.GetChild(0).gameObject);
+		pm.GoToMoebWorld();
+		while (Application.loadedLevel != 3) Engine.Frame();
+		Engine.Frame();
+		return Pi;
+	}
+
+	// Three cubes of one colour on top of a tile: a set once they have settled.
+	public static void Set(int tile, MoebColor colour)
+	{
+		for (int i = 0; i < 3; i++) Tile(tile).AddCubeTop(colour);
+	}
+
 	// Runs the commands and returns what they printed.
 	public static string Run(params string[] commands)
 	{

@@ -8,20 +8,10 @@ public class PlayerTests
 	static ColocaProta Cp { get { return Play.Find<ColocaProta>(); } }
 	static MochilaCubes Bag { get { return Play.Find<MochilaCubes>(); } }
 
-	// The level with a quiet puzzle, settled.
-	static RecordingPuzzle Level()
-	{
-		Play.Start(3);
-		RecordingPuzzle pi = new RecordingPuzzle();
-		Play.Pi = pi;
-		Play.Run("frames 5");
-		return pi;
-	}
-
 	[Fact]
 	public void J13_RunsAlongTheStripJumpsOneCubeStepsIsBlockedByHigherAndTurns()
 	{
-		Level();
+		Play.Level();
 		Play.Tile(3).AddCubeTop(MoebColor.red);
 		Play.Tile(7).AddCubeTop(MoebColor.blue);
 		Play.Tile(7).AddCubeTop(MoebColor.green);
@@ -45,7 +35,7 @@ public class PlayerTests
 	[Fact]
 	public void J14_GroundPoundKnocksTheCubeUnderfootThroughAfterAShortWhile()
 	{
-		Level();
+		Play.Level();
 		Play.Tile(0).AddCubeTop(MoebColor.red);
 		Play.Run("frames 30");
 		string pound = Play.Run("press space", "frames 5");
@@ -60,7 +50,7 @@ public class PlayerTests
 	[Fact]
 	public void J15_PickUpTakesTheNeighbourAtFootHeightOrCannot()
 	{
-		Level();
+		Play.Level();
 		Play.Tile(1).AddCubeTop(MoebColor.yellow);
 		Assert.Contains("anim model get", Play.Run("frames 30", "press Fire2", "frames 30"));
 		Assert.Equal(MoebColor.yellow, (MoebColor)Bag.GetTop());
@@ -75,7 +65,7 @@ public class PlayerTests
 	[Fact]
 	public void J16_DropPlacesTheTopCubeUnderfootWithItsSound()
 	{
-		Level();
+		Play.Level();
 		Bag.Push(MoebColor.green);
 		Bag.Push(MoebColor.blue);
 		string drop = Play.Run("frames 30", "press s", "frames 60");
@@ -103,7 +93,7 @@ public class PlayerTests
 	[Fact]
 	public void J19_BackpackHudShowsTheIconsTopOneGrowingOnPushAndShrinkingOnPop()
 	{
-		Level();
+		Play.Level();
 		Bag.Push(MoebColor.red);
 		Play.Run("frames 30");
 		Bag.Push(MoebColor.yellow);
@@ -123,7 +113,7 @@ public class PlayerTests
 	[Fact]
 	public void J20_LevelCameraOrbitsAndZoomsWithinBounds()
 	{
-		Level();
+		Play.Level();
 		Transform cam = GameObject.Find("Camera").transform;
 		Play.Run("mouse 0 0 100", "frames 1");
 		Assert.Equal(1.3f, Vector3.Distance(cam.position, Cp.transform.position), 2);
@@ -137,7 +127,7 @@ public class PlayerTests
 	[Fact]
 	public void J21_WinOrGiveUpPlaysItsAnimationThenFadesBackToTheHub()
 	{
-		RecordingPuzzle pi = Level();
+		RecordingPuzzle pi = Play.Level();
 		pi.won = true;
 		string won = Play.Run("frames 100");
 		Assert.Contains("you win!", won);
@@ -145,7 +135,7 @@ public class PlayerTests
 		Assert.DoesNotContain("scene 2", won);
 		Assert.Contains("scene 2 hub", Play.Run("frames 120"));
 
-		Level();
+		Play.Level();
 		string lost = Play.Run("press backspace", "frames 100");
 		Assert.Contains("you lose!", lost);
 		Assert.Contains("anim model defeat", lost);
@@ -158,7 +148,7 @@ public class PlayerTests
 	[Fact]
 	public void J28_AnRpcColourShowsTheHeldCubeHalfSeeThrough()
 	{
-		Level();
+		Play.Level();
 		Play.Run("send Prota FesCoses 2");
 		Material held = Cp.cubo.renderer.material;
 		Assert.True(Cp.cubo.renderer.enabled);
