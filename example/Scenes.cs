@@ -78,7 +78,8 @@ public static class Scenes
 
 		cannon = Obj("cannon", Vector3.one);
 		Add<Cannon>(cannon).bala_prefab = bullet;
-		Box(cannon, new Vector3(1.5f, 1.5f, 1.5f), true);
+		// Reaches from beside the strip, where the cannon stands, to the player running along it.
+		Box(cannon, new Vector3(2.5f, 2.5f, 2.5f), true);
 		Add<Renderer>(Child(cannon, "coloredBand", Vector3.zero));
 
 		punto = Obj("puntoAlcanzar", Vector3.one, "puntos_alcanzar");

@@ -70,8 +70,7 @@ public class Boss : MonoBehaviour {
 						numcub += Random.Range (3, 6);
 				else
 						numcub -= Random.Range (3, 6);
-				// A value equal to numTiles is not wrapped here.
-				if (numcub > tl.numTiles)
+				if (numcub >= tl.numTiles)
 						numcub -= tl.numTiles;
 				if (numcub < 0)
 						numcub += tl.numTiles;

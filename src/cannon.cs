@@ -16,4 +16,17 @@ public class Cannon : MonoBehaviour {
 		transform.FindChild("coloredBand").renderer.material.color = ColorCube.GetColor (col);
 	}
 
+	/// <summary>
+	/// The player fires an active cannon by bringing preuDisparar cubes of its colour in the
+	/// backpack; the cannon takes them and shoots a bullet of its colour.
+	/// </summary>
+	public void OnTriggerEnter(Collider col){
+		MochilaCubes mochila = (MochilaCubes)FindObjectOfType(typeof(MochilaCubes));
+		if (activo && col.tag == "prota" && mochila.Have(cannonColor, preuDisparar)) {
+			mochila.RemoveNCubes(cannonColor, preuDisparar);
+			GameObject bala = (GameObject)Instantiate(bala_prefab, transform.position, Quaternion.identity);
+			((CannonBullet)bala.GetComponent(typeof(CannonBullet))).color = cannonColor;
+		}
+	}
+
 }

@@ -33,9 +33,9 @@ static class Play
 
 	// A door's puzzle: the player opens the door of that kind and, without waiting for its
 	// swing, goes through as protaMovement does; runs until the level has loaded.
-	public static PuzzleInfo Puzzle(TipoPuzzle kind)
+	public static PuzzleInfo Puzzle(TipoPuzzle kind, int seed = 1)
 	{
-		Start(2);
+		Start(2, seed);
 		Engine.Frame();
 		protaMovement pm = Find<protaMovement>();
 		pm.openDoor(GameObject.Find("Door " + ((int)kind + 1)).transform.GetChild(0).gameObject);
