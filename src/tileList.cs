@@ -229,8 +229,8 @@ public class tileList : MonoBehaviour
 
             }
 
-            // The run reaches the last tile of the second pass: tiles up to tilae, at that pass's
-            // height.
+            // A run still open here ends at the last tile of the second pass: it is the ncoincidences
+            // tiles before tilae, at that pass's height.
             tilae++;
 
             if (ncoincidences >= groupsOf && last != (MoebColor)(-1))

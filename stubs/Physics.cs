@@ -50,14 +50,11 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 	}
 
 	public static class Physics
@@ -159,8 +156,6 @@ namespace UnityEngine
 							|| !Slab(origin.z, d.z, lo.z, hi.z, ref enter, ref exit) || enter > best) continue;
 						best = enter;
 						hit.collider = rayColliders[i];
-						hit.distance = enter;
-						hit.point = origin + d * enter;
 					}
 				}
 			return (object)hit.collider != null;

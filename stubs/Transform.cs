@@ -46,7 +46,7 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { Vector3 s = localScale; return parentTransform == null ? s : Vector3.Scale(s, parentTransform.lossyScale); }
 		}
