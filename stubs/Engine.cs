@@ -189,25 +189,17 @@ namespace UnityEngine
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			GameObject copy;
-			building++;
-			try
+			// Made as a build, so the copy's scripts wake once all of it is copied.
+			Build(() =>
 			{
-				copy = CloneTree(source, null, map);
+				GameObject copy = CloneTree(source, null, map);
 				foreach (KeyValuePair<Object, Object> p in map)
 					if (p.Key is Component) ((Component)p.Value).CopyFrom((Component)p.Key, o => map.ContainsKey(o) ? map[o] : o);
 				copy.name = source.name + "(Clone)";
 				copy.activeSelf = true;
 				copy.transform.position = position;
 				copy.transform.rotation = rotation;
-			}
-			finally { building--; }
-			if (building == 0)
-			{
-				List<MonoBehaviour> wake = new List<MonoBehaviour>(pendingWake);
-				pendingWake.Clear();
-				foreach (MonoBehaviour mb in wake) Wake(mb);
-			}
+			});
 			return map[original];
 		}
 

@@ -77,7 +77,9 @@ namespace UnityEngine
 			Rigidbody[] bodies = all.ConvertAll(c => ((Collider)c).Body).ToArray();
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
-				for (int j = 0; j < all.Count && (object)bodies[i] != null; j++)
+			{
+				if ((object)bodies[i] == null) continue;
+				for (int j = 0; j < all.Count; j++)
 				{
 					// Each pair once: a body's collider with every collider not earlier and bodied.
 					if (j == i || ((object)bodies[j] != null && j < i) || ReferenceEquals(bodies[i], bodies[j]) || !boxes[i].Intersects(boxes[j])) continue;
@@ -92,6 +94,7 @@ namespace UnityEngine
 					}
 					else if (first) Both(a, b, "OnCollisionEnter", x => new Collision { collider = x });
 				}
+			}
 			touching = now;
 		}
 

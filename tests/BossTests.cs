@@ -5,8 +5,6 @@ using Xunit;
 // The boss puzzle (PatronesMochila): throws, cannons, bullets, the boss's lives.
 public class BossTests
 {
-	static ColocaProta Cp { get { return Play.Find<ColocaProta>(); } }
-	static MochilaCubes Bag { get { return Play.Find<MochilaCubes>(); } }
 	static int Bullets() { return Object.FindObjectsOfType(typeof(CannonBullet)).Length; }
 
 	// The ring tile the cannon stands beside.
@@ -38,9 +36,9 @@ public class BossTests
 	// The player brings the backpack to the cannon (leaving it first, so that it is met anew).
 	static string Visit(Cannon c)
 	{
-		Cp.pos_lin = TileOf(c) + 10.5f;
+		Play.Cp.pos_lin = TileOf(c) + 10.5f;
 		Play.Run("frames 2");
-		Cp.pos_lin = TileOf(c) + 0.5f;
+		Play.Cp.pos_lin = TileOf(c) + 0.5f;
 		return Play.Run("frames 3");
 	}
 
@@ -51,7 +49,7 @@ public class BossTests
 		PuzzleInfoPatronesMochila pi = Puzzle();
 		Boss boss = Play.Find<Boss>();
 		Assert.Equal(4, boss.vida);
-		Cp.pos_lin = 10.5f;
+		Play.Cp.pos_lin = 10.5f;
 		boss.tiempoPonerpiezasActual = pi.tiempoLanzarCubos;
 		Play.Run("frames 1");
 		int[] landed = Landed();
@@ -60,10 +58,10 @@ public class BossTests
 		Assert.Single(landed.Distinct());
 
 		Cannon cannon = (Cannon)Object.FindObjectOfType(typeof(Cannon));
-		Bag.Push(cannon.cannonColor);
-		Bag.Push(cannon.cannonColor);
+		Play.Bag.Push(cannon.cannonColor);
+		Play.Bag.Push(cannon.cannonColor);
 		Visit(cannon);
-		Assert.Equal(0, Bag.Size());
+		Assert.Equal(0, Play.Bag.Size());
 		Assert.Equal(cannon.cannonColor, Play.Find<CannonBullet>().color);
 		Assert.Contains("anim boss(Clone) ouch", Play.Run("frames 60"));
 		Assert.Equal(3, boss.vida);
@@ -71,8 +69,8 @@ public class BossTests
 
 		boss.vida = 1;
 		float size = boss.transform.localScale.x;
-		Bag.Push(cannon.cannonColor);
-		Bag.Push(cannon.cannonColor);
+		Play.Bag.Push(cannon.cannonColor);
+		Play.Bag.Push(cannon.cannonColor);
 		Visit(cannon);
 		string end = Play.Run("frames 60");
 		Assert.Equal(0, boss.vida);
@@ -85,7 +83,7 @@ public class BossTests
 	{
 		PuzzleInfoPatronesMochila pi = Puzzle();
 		int n = Play.Find<CreateMoeb>().ncubes;
-		Cp.pos_lin = n - 4 + 0.5f;
+		Play.Cp.pos_lin = n - 4 + 0.5f;
 		Play.Run("frames 2");
 		System.Collections.Generic.List<int> tiles = new System.Collections.Generic.List<int>();
 		for (int k = 0; k < 12; k++)
@@ -106,12 +104,12 @@ public class BossTests
 		Puzzle();
 		Cannon cannon = (Cannon)Object.FindObjectOfType(typeof(Cannon));
 		MoebColor other = (MoebColor)(((int)cannon.cannonColor + 1) % 4);
-		Bag.Push(cannon.cannonColor);
-		Bag.Push(other);
-		Bag.Push(other);
+		Play.Bag.Push(cannon.cannonColor);
+		Play.Bag.Push(other);
+		Play.Bag.Push(other);
 		Visit(cannon);
 		Assert.Equal(0, Bullets());
-		Assert.Equal(3, Bag.Size());
+		Assert.Equal(3, Play.Bag.Size());
 	}
 
 	[Fact]

@@ -68,6 +68,9 @@ static class Play
 		return 0;
 	}
 
+	public static ColocaProta Cp { get { return Find<ColocaProta>(); } }
+	public static MochilaCubes Bag { get { return Find<MochilaCubes>(); } }
+
 	public static T Find<T>() where T : Object { return (T)Object.FindObjectOfType(typeof(T)); }
 	public static PuzzleInfo Pi { get { return Find<NextPuzzle>().pi; } set { Find<NextPuzzle>().pi = value; } }
 	public static tileCube Tile(int i) { return (tileCube)GameObject.Find("moebcube_" + i).GetComponent(typeof(tileCube)); }

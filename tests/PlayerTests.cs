@@ -5,8 +5,6 @@ using Xunit;
 // The player in the level (scene 3): running, steps, pound, pick up, drop, HUD, camera, the end.
 public class PlayerTests
 {
-	static ColocaProta Cp { get { return Play.Find<ColocaProta>(); } }
-	static MochilaCubes Bag { get { return Play.Find<MochilaCubes>(); } }
 
 	[Fact]
 	public void J13_RunsAlongTheStripJumpsOneCubeStepsIsBlockedByHigherAndTurns()
@@ -16,20 +14,20 @@ public class PlayerTests
 		Play.Tile(7).AddCubeTop(MoebColor.blue);
 		Play.Tile(7).AddCubeTop(MoebColor.green);
 		Assert.Contains("anim model run", Play.Run("frames 30", "hold d", "frames 12", "release d", "frames 5"));
-		Assert.Equal(2.4f, Cp.pos_lin, 2);
+		Assert.Equal(2.4f, Play.Cp.pos_lin, 2);
 		Assert.Contains("anim model jump", Play.Run("hold d", "frames 6", "release d", "frames 60"));
-		Assert.Equal(0.5f, Vector3.Dot(Cp.transform.position - Play.Tile(3).transform.position, Cp.transform.up), 1);
+		Assert.Equal(0.5f, Vector3.Dot(Play.Cp.transform.position - Play.Tile(3).transform.position, Play.Cp.transform.up), 1);
 		Play.Run("hold d", "frames 40", "release d", "frames 60", "hold d", "frames 20", "release d");
-		Assert.InRange(Cp.pos_lin, 6.5f, 7f);
-		Vector3 facing = Cp.model.transform.forward;
+		Assert.InRange(Play.Cp.pos_lin, 6.5f, 7f);
+		Vector3 facing = Play.Cp.model.transform.forward;
 		Play.Run("hold a", "frames 3", "release a");
-		Assert.True(Vector3.Dot(facing, Cp.model.transform.forward) < -0.99f);
-		Assert.False(Cp.right);
+		Assert.True(Vector3.Dot(facing, Play.Cp.model.transform.forward) < -0.99f);
+		Assert.False(Play.Cp.right);
 		// Past one lap the player runs on the other face of the same tiles.
-		Cp.pos_lin = 49.7f;
+		Play.Cp.pos_lin = 49.7f;
 		Play.Run("hold d", "frames 3", "release d", "frames 1");
-		Assert.InRange(Cp.pos_lin, 50f, 51f);
-		Assert.True(Vector3.Dot(Cp.transform.up, Play.Tile(0).transform.up) < -0.9f);
+		Assert.InRange(Play.Cp.pos_lin, 50f, 51f);
+		Assert.True(Vector3.Dot(Play.Cp.transform.up, Play.Tile(0).transform.up) < -0.9f);
 	}
 
 	[Fact]
@@ -53,11 +51,11 @@ public class PlayerTests
 		Play.Level();
 		Play.Tile(1).AddCubeTop(MoebColor.yellow);
 		Assert.Contains("anim model get", Play.Run("frames 30", "press Fire2", "frames 30"));
-		Assert.Equal(MoebColor.yellow, (MoebColor)Bag.GetTop());
+		Assert.Equal(MoebColor.yellow, (MoebColor)Play.Bag.GetTop());
 		Assert.Equal(0, Play.Tile(1).cubeStack.Count);
 		Assert.Contains("anim model cantDoThat", Play.Run("press Fire2", "frames 60"));
 		Play.Tile(1).AddCubeTop(MoebColor.red);
-		for (int i = 0; i < 4; i++) Bag.Push(MoebColor.blue);
+		for (int i = 0; i < 4; i++) Play.Bag.Push(MoebColor.blue);
 		Assert.Contains("anim model cantDoThat", Play.Run("frames 30", "press Fire2", "frames 2"));
 		Assert.Equal(1, Play.Tile(1).cubeStack.Count);
 	}
@@ -66,15 +64,15 @@ public class PlayerTests
 	public void J16_DropPlacesTheTopCubeUnderfootWithItsSound()
 	{
 		Play.Level();
-		Bag.Push(MoebColor.green);
-		Bag.Push(MoebColor.blue);
+		Play.Bag.Push(MoebColor.green);
+		Play.Bag.Push(MoebColor.blue);
 		string drop = Play.Run("frames 30", "press s", "frames 60");
 		Assert.Contains("anim model drop", drop);
 		Assert.Contains("sound place_blue", drop);
 		Assert.Equal(1, Play.Tile(0).getNumCubsTop());
 		Assert.Equal(MoebColor.blue, Play.Tile(0).getColorAt(0));
-		Assert.Equal(MoebColor.green, (MoebColor)Bag.GetTop());
-		Assert.Equal(0.5f, Vector3.Dot(Cp.transform.position - Play.Tile(0).transform.position, Cp.transform.up), 1);
+		Assert.Equal(MoebColor.green, (MoebColor)Play.Bag.GetTop());
+		Assert.Equal(0.5f, Vector3.Dot(Play.Cp.transform.position - Play.Tile(0).transform.position, Play.Cp.transform.up), 1);
 	}
 
 	[Fact]
@@ -94,20 +92,20 @@ public class PlayerTests
 	public void J19_BackpackHudShowsTheIconsTopOneGrowingOnPushAndShrinkingOnPop()
 	{
 		Play.Level();
-		Bag.Push(MoebColor.red);
+		Play.Bag.Push(MoebColor.red);
 		Play.Run("frames 30");
-		Bag.Push(MoebColor.yellow);
+		Play.Bag.Push(MoebColor.yellow);
 		string growing = Play.Run("frames 5", "show");
 		Assert.Contains("texture yellow at (", growing);
 		Assert.Contains("texture red at (", growing);
 		Assert.True(growing.IndexOf("texture yellow at (") < growing.IndexOf("texture red at ("));
 		Assert.InRange(Play.Width(growing, "yellow"), 1, 45);
 		Assert.InRange(Play.Width(Play.Run("frames 25", "show"), "yellow"), 51, 54);
-		Bag.Pop();
-		Assert.Equal(2, Bag.Size());
+		Play.Bag.Pop();
+		Assert.Equal(2, Play.Bag.Size());
 		Assert.InRange(Play.Width(Play.Run("frames 10", "show"), "yellow"), 1, 45);
 		Assert.DoesNotContain("texture yellow", Play.Run("frames 30", "show"));
-		Assert.Equal(1, Bag.Size());
+		Assert.Equal(1, Play.Bag.Size());
 	}
 
 	[Fact]
@@ -116,9 +114,9 @@ public class PlayerTests
 		Play.Level();
 		Transform cam = GameObject.Find("Camera").transform;
 		Play.Run("mouse 0 0 100", "frames 1");
-		Assert.Equal(1.3f, Vector3.Distance(cam.position, Cp.transform.position), 2);
+		Assert.Equal(1.3f, Vector3.Distance(cam.position, Play.Cp.transform.position), 2);
 		Play.Run("mouse 0 0 -100", "frames 1");
-		Assert.Equal(40f, Vector3.Distance(cam.position, Cp.transform.position), 2);
+		Assert.Equal(40f, Vector3.Distance(cam.position, Play.Cp.transform.position), 2);
 		Vector3 before = cam.forward;
 		Play.Run("mouse 10 0 0", "frames 1");
 		Assert.True(Vector3.Dot(before, cam.forward) < 0.95f);
@@ -150,8 +148,8 @@ public class PlayerTests
 	{
 		Play.Level();
 		Play.Run("send Prota FesCoses 2");
-		Material held = Cp.cubo.renderer.material;
-		Assert.True(Cp.cubo.renderer.enabled);
+		Material held = Play.Cp.cubo.renderer.material;
+		Assert.True(Play.Cp.cubo.renderer.enabled);
 		Assert.Equal(0.7f, held.color.a, 3);
 		Assert.Equal(ColorCube.GetColor(MoebColor.blue).b, held.color.b, 3);
 		Play.Run("send Prota FesCoses -1");
