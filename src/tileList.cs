@@ -219,6 +219,8 @@ public class tileList : MonoBehaviour
                             pi.EliminarConjunto(ncoincidences, last);
                             ColocaProta.hasFetLinea = true;
                             somethingDesaparece = true;
+                            last = c;
+                            ncoincidences = 1;
                         }
                         else
                         {

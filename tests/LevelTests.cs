@@ -65,4 +65,17 @@ public class LevelTests
 		Assert.Equal(MoebColor.blue, Play.Tile(46).getColorAt(-1));
 		Assert.Equal(MoebColor.blue, Play.Tile(47).getColorAt(-1));
 	}
+
+	[Fact]
+	public void Clearing_ARowRunInTheMiddleTakesOnlyItsOwnCubes()
+	{
+		RecordingPuzzle pi = Play.Level();
+		for (int i = 10; i < 13; i++) Play.Tile(i).AddCubeBot(MoebColor.red);
+		int[] others = { 13, 20, 30 };
+		foreach (int i in others) Play.Tile(i).AddCubeBot(MoebColor.blue);
+		Play.Run("frames 60");
+		Assert.Equal(new[] { "3 red" }, pi.sets);
+		for (int i = 10; i < 13; i++) Assert.Equal(0, Play.Tile(i).getNumCubsBot());
+		foreach (int i in others) Assert.Equal(MoebColor.blue, Play.Tile(i).getColorAt(-1));
+	}
 }
