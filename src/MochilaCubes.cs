@@ -27,6 +27,8 @@ public class MochilaCubes : MonoBehaviour {
 		this.vel = 2;
     }
     public virtual void Push (System.Object o) {
+        if (popState)
+            this.stack.Pop();
        this.stack.Push(o);
         animTime = Time.time;
         popState = false;
@@ -34,8 +36,8 @@ public class MochilaCubes : MonoBehaviour {
     
     /// <summary>
     /// Pop runs in two phases. The first call only starts the shrink animation and returns the top,
-    /// which stays in the stack. The entry is removed later in OnGUI, or at the next Pop if the
-    /// animation is still running, so Size still counts it meanwhile.
+    /// which stays in the stack. The entry is removed later in OnGUI, or at the next Pop or Push if
+    /// the animation is still running; Size does not count it meanwhile.
     /// </summary>
     public virtual object Pop () {
         if (this.stack.length == 0) {
@@ -54,7 +56,7 @@ public class MochilaCubes : MonoBehaviour {
     }
     
 	public virtual int Size () {
-        return this.stack.length;
+        return popState ? this.stack.length - 1 : this.stack.length;
     }
     
     public virtual int getTamMax () {

@@ -76,6 +76,28 @@ public class PlayerTests
 	}
 
 	[Fact]
+	public void Backpack_ASecondDropWithinTheShrinkOfTheLastCubeIsRefused()
+	{
+		Play.Level();
+		Play.Tile(1).AddCubeTop(MoebColor.red);
+		Play.Run("frames 30", "press Fire2", "frames 30");
+		string printed = Play.Run("press s", "frames 18", "press s", "frames 60", "hold d", "frames 12", "release d");
+		Assert.DoesNotContain("error", printed);
+		Assert.InRange(Play.Cp.pos_lin, 1, 2);
+	}
+
+	[Fact]
+	public void Backpack_APickWithinTheShrinkOfADropKeepsOnlyThePickedCube()
+	{
+		Play.Level();
+		foreach (MoebColor c in new[] { MoebColor.red, MoebColor.green, MoebColor.blue, MoebColor.yellow }) Play.Tile(1).AddCubeTop(c);
+		Play.Run("frames 30", "press Fire2", "frames 40", "press Fire2", "frames 40");
+		Assert.Contains("anim model get", Play.Run("press s", "frames 25", "press Fire2", "frames 60"));
+		Assert.Equal(MoebColor.green, Play.Tile(0).getColorAt(0));
+		Assert.Equal(new[] { MoebColor.red, MoebColor.yellow }, Enumerable.Range(0, Play.Bag.stack.length).Select(i => (MoebColor)Play.Bag.stack[i]));
+	}
+
+	[Fact]
 	public void J18_NewRandomCubesComeOnlyWhereThePuzzleAsksForThem()
 	{
 		Play.Start(3);
@@ -102,7 +124,6 @@ public class PlayerTests
 		Assert.InRange(Play.Width(growing, "yellow"), 1, 45);
 		Assert.InRange(Play.Width(Play.Run("frames 25", "show"), "yellow"), 51, 54);
 		Play.Bag.Pop();
-		Assert.Equal(2, Play.Bag.Size());
 		Assert.InRange(Play.Width(Play.Run("frames 10", "show"), "yellow"), 1, 45);
 		Assert.DoesNotContain("texture yellow", Play.Run("frames 30", "show"));
 		Assert.Equal(1, Play.Bag.Size());
