@@ -204,9 +204,12 @@ public static class Scenes
 			next.kindOfLevel = (TipoPuzzle)k;
 			next.difficulty = difficulties[k];
 			Add<Renderer>(door);
-			// A thin slab over the platform at the player's waist: out of reach of the tiles' upward
-			// probes (1 unit), so that only the player stands in it.
-			Box(door, new Vector3(6, 0.1f, 48), true).center = new Vector3(0, 0.36f, 0);
+			// A thin slab over each row of the diamond platform (row r: 12-2|r| tiles wide, in the
+			// door's scale 2 x 3 x 0.25), at the player's waist: out of reach of the tiles' upward
+			// probes (1 unit), so that only the player stands in it, and of the floor's downward
+			// probes from outside the platform.
+			for (int r = -5; r <= 5; r++)
+				Box(door, new Vector3(6 - Mathf.Abs(r), 0.1f, 4), true).center = new Vector3(0, 0.36f, 4 * r);
 			GameObject npc = Child(group, "NPC", new Vector3(2.5f, 0, 0));
 			Add<animNPC>(npc);
 			Add<Renderer>(Child(npc, "text", Vector3.zero));

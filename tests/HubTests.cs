@@ -55,6 +55,18 @@ public class HubTests
 	}
 
 	[Fact]
+	public void Floor_IsLaidAllTheWayPastADoorPlatformsCorner()
+	{
+		Play.Start(2, 7);
+		Play.Run("frames 60", "hold w", "frames 60", "release w", "hold a");
+		for (int f = 0; f < 300; f++)
+		{
+			Play.Run("frames 1");
+			Assert.Contains(Tiles(), t => Mathf.Abs(t.transform.position.x - Prota.position.x) <= 0.5f && Mathf.Abs(t.transform.position.z - Prota.position.z) <= 0.5f);
+		}
+	}
+
+	[Fact]
 	public void J8_DoorPlatformGlowsUnderThePlayerTheDoorFadesAndTheNpcSpeaksNearby()
 	{
 		Play.Start(2);
