@@ -4,9 +4,9 @@ using UnityEngine;
 
 public static class Scenes
 {
-	public static readonly Vector3 HubStart = new Vector3(29.59619f, 23.30835f, -50);
+	static readonly Vector3 HubStart = new Vector3(29.59619f, 23.30835f, -50);
 	// Where each door stands from the hub's start, and its difficulty; door k is TipoPuzzle k.
-	public static readonly Vector3[] DoorOffsets = {
+	static readonly Vector3[] DoorOffsets = {
 		new Vector3(0, 0, 16), new Vector3(16, 0, 0), new Vector3(0, 0, -16),
 		new Vector3(-16, 0, 0), new Vector3(16, 0, 16), new Vector3(-16, 0, -16) };
 	static readonly int[] difficulties = { 2, 1, 2, 2, 2, 2 };
@@ -97,7 +97,7 @@ public static class Scenes
 		twin.GetComponent<tileMovement>().tile = tileSelector;
 		tileSelector.GetComponent<tileMovement>().tile = twin;
 
-		foreach (GameObject p in new[] { cube, ringTile, titleTile, plainTile, boss, bullet, cannon, punto, tileSelector }) Engine.MakePrefab(p);
+		foreach (GameObject p in new[] { cube, ringTile, titleTile, plainTile, boss, bullet, cannon, punto }) Engine.MakePrefab(p);
 		foreach (GameObject m in models) Engine.MakePrefab(m);
 	}
 
