@@ -16,6 +16,7 @@ public class PuzzleInfoObjetivos : PuzzleInfo
 	
 	public float tiempoMaxParaCumplirObjetivo;
 	public float tiempoGastadoParaCumplirObjetivo;
+	public float time_playing = 0f;
 
 
 	// Use this for initialization
@@ -43,8 +44,6 @@ public class PuzzleInfoObjetivos : PuzzleInfo
 			for(int i = 0; i<this.dificultad;i++)
 				tl.generaCubes(this.coloresDisponibles);
 		}
-		// Sets cleared while the cubes were generated do not count.
-		this.ObjetivosLogrados = 0;
 		this.objetivoActual = this.ColorDisponibleRandom();
 	}
 	
@@ -75,6 +74,13 @@ public class PuzzleInfoObjetivos : PuzzleInfo
 	
 	public override bool Win() 
 	{
+		// For the first 3 seconds of Win calls the count is kept at 0, so sets cleared at start
+		// never count toward the objectives.
+		if(time_playing < 3){
+			this.ObjetivosLogrados = 0;
+			time_playing += Time.deltaTime;
+			return false;
+		}
 		return (ObjetivosLogrados >= ObjetivosALograr);
 		
 	}

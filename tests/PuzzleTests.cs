@@ -59,7 +59,7 @@ public class PuzzleTests
 	public void J25_ObjetivosCountsSetsOfTheTargetColourAndFailsEverySevenSeconds()
 	{
 		PuzzleInfoObjetivos pi = Assert.IsType<PuzzleInfoObjetivos>(Play.Puzzle(TipoPuzzle.Objetivos));
-		Play.Run("frames 60");
+		Play.Run("frames 160");
 		int done = pi.ObjetivosLogrados;
 		MoebColor target = pi.objetivoActual;
 		Assert.Contains("label \"" + target + ": " + done + " / 10\"", Play.Run("show"));
@@ -85,11 +85,21 @@ public class PuzzleTests
 	public void Objetivos_TheTenthSetWins()
 	{
 		PuzzleInfoObjetivos pi = (PuzzleInfoObjetivos)Play.Puzzle(TipoPuzzle.Objetivos);
-		Play.Run("frames 60");
+		Play.Run("frames 160");
 		pi.ObjetivosLogrados = 9;
 		Assert.DoesNotContain("you win!", Play.Run("frames 1"));
 		Play.Set(15, pi.objetivoActual);
 		Assert.Contains("you win!", Play.Run("frames 60"));
+	}
+
+	[Fact]
+	public void Objetivos_SetsClearedInTheFirstSecondsDoNotCount()
+	{
+		PuzzleInfoObjetivos pi = (PuzzleInfoObjetivos)Play.Puzzle(TipoPuzzle.Objetivos);
+		Play.Run("frames 10");
+		Play.Set(10, pi.objetivoActual);
+		Play.Run("frames 200");
+		Assert.Equal(0, pi.ObjetivosLogrados);
 	}
 
 	[Fact]
