@@ -52,7 +52,7 @@ public class MochilaCubes : MonoBehaviour {
     
 	public virtual object GetTop () {
         // There is no empty check, so call this only when Size() > 0.
-        return this.stack[(this.stack.length - 1)];
+        return this.stack[(this.Size() - 1)];
     }
     
 	public virtual int Size () {

@@ -98,6 +98,17 @@ public class PlayerTests
 	}
 
 	[Fact]
+	public void Backpack_ASecondDropWithinTheShrinkShowsInHandTheColourItPlaces()
+	{
+		Play.Level();
+		foreach (MoebColor c in new[] { MoebColor.red, MoebColor.green, MoebColor.blue, MoebColor.yellow }) Play.Tile(1).AddCubeTop(c);
+		Play.Run("frames 30", "press Fire2", "frames 40", "press Fire2", "frames 40", "press s", "frames 18", "press s");
+		Transform brazo = Play.Cp.brazo.transform;
+		Assert.Equal(MoebColor.red, ((ColorCube)brazo.GetChild(brazo.childCount - 1).GetComponent(typeof(ColorCube))).getColor());
+		Assert.Contains("sound place_red", Play.Run("frames 60"));
+	}
+
+	[Fact]
 	public void J18_NewRandomCubesComeOnlyWhereThePuzzleAsksForThem()
 	{
 		Play.Start(3);
