@@ -145,7 +145,7 @@ public class MochilaCubes : MonoBehaviour {
                 	x += (tam + tamGap);
 				}
 				else {
-					GUI.DrawTexture(new Rect(x+tam/2-(scale+scalePP)/2,10+(sobreTam*0.07f)+tam/2-(scale+scalePP)/2,scale,scale), this.moebCubeImg[((int)(this.stack[i]))]);
+					GUI.DrawTexture(new Rect(x+tam/2-(scale+scalePP)/2,10+(sobreTam*0.07f)+tam/2-(scale+scalePP)/2,scale+scalePP,scale+scalePP), this.moebCubeImg[((int)(this.stack[i]))]);
 					x += (scale + scalePP);
 				}
 				

@@ -41,7 +41,7 @@ public class PuntoAlcanzar : MonoBehaviour {
 				dir = -dir;
 			}
 			
-			transform.Translate(transform.up*0.2f*Time.deltaTime*dir);
+			transform.Translate(Vector3.up*0.2f*Time.deltaTime*dir);
 		}
 	}
 }

@@ -171,7 +171,10 @@ public class PuzzleInfoAlcanzarLugares : PuzzleInfo {
 		// puntosTriggers must hold at least npuntos positions.
 		for(int i = 0; i < npuntos; i++){
 			puntosAlcanzados[i] = false;
+			GameObject puntoAlcanzar = (GameObject)UnityEngine.Object.Instantiate(prefabPuntoAlcanzar,puntosTriggers[i],Quaternion.identity);
+			((PuntoAlcanzar)puntoAlcanzar.GetComponent(typeof(PuntoAlcanzar))).npalcanzar = i;
 			GameObject pmodel = (GameObject)UnityEngine.Object.Instantiate(modelosDisponibles[prefabsAColocar[i]],puntosTriggers[i],Quaternion.identity);
+			pmodel.transform.parent = puntoAlcanzar.transform;
 		}
 		OrientarPuntos();
 	}

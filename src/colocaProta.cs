@@ -455,6 +455,7 @@ public class ColocaProta : MonoBehaviour {
 		
 		// Any collision ends a ground pound.
 		if(copdecul) copdecul=false;
+		copdecul_temps=0;
 		
 	}
 

@@ -110,7 +110,9 @@ public class genTilesPorta : MonoBehaviour {
 	}
 	
 	public void OnTriggerStay(Collider col){
-		if(col.tag == "prota" && Input.GetKeyDown(KeyCode.E)){
+		// Read as held: this runs with the physics step, which a frame may have none or several of;
+		// openDoor acts only once.
+		if(col.tag == "prota" && Input.GetKey(KeyCode.E)){
 			col.gameObject.SendMessage("openDoor", gameObject);
 		}
 	}

@@ -123,11 +123,12 @@ public class tileCube : MonoBehaviour
         GameObject o = (GameObject)UnityEngine.Object.Instantiate(cubePrefab, transform.position + transform.up * cubeHeigth * alt_rel + transform.up * cubeHeigth, transform.rotation);
         o.SendMessage("setColor", color);
         int alt_pila = Rel2Abs(alt_rel);
-        // Relative height -1 means a new cube just under the tile on the bottom side; it goes to
-        // absolute 0 and the bottom count grows.
-        if (alt_pila == -1)
+        // A negative relative height is on the bottom side, which runs outward toward absolute 0:
+        // the new cube goes after the one at that height, which moves one further out, and the
+        // bottom count grows. One past the outermost bottom cube (absolute -1) goes to absolute 0.
+        if (alt_rel < 0)
         {
-            alt_pila = 0;
+            alt_pila++;
             zeroIndex++;
         }
         cubeStack.Insert(alt_pila, o);

@@ -167,7 +167,7 @@ public class tileMovement : MonoBehaviour
 							if (!Physics.Raycast(posTile + transform.right * tile.transform.localScale.x * j + new Vector3(0, 2, 0), -prota.transform.up, out hit, 7))
 							{
 								insT = (GameObject)Instantiate(tile, posTile + transform.right * tile.transform.localScale.x * j + new Vector3(0, Random.Range(-5.0f, -1.0f), 0), transform.rotation);
-								gameObject.SendMessage("setColor", col);
+								insT.SendMessage("setColor", col);
 								(insT.GetComponent(typeof(tileMovement)) as tileMovement).portaTile = false;
 							}
 							else if (hit.collider.tag == "tile")  hit.collider.SendMessage("setColor", col);
@@ -180,7 +180,7 @@ public class tileMovement : MonoBehaviour
 							if (!Physics.Raycast(posTile + transform.right * tile.transform.localScale.x * j + new Vector3(0, 2, 0), -prota.transform.up, out hit, 20))
 							{
 								insT = (GameObject)Instantiate(tile, posTile + transform.right * tile.transform.localScale.x * j + new Vector3(0, Random.Range(-5.0f, -1.0f), 0), transform.rotation);
-								gameObject.SendMessage("setColor", col);
+								insT.SendMessage("setColor", col);
 								(insT.GetComponent(typeof(tileMovement)) as tileMovement).portaTile = false;
 							}
 							else if (hit.collider.tag == "tile")  hit.collider.SendMessage("setColor", col);

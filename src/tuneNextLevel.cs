@@ -151,7 +151,7 @@ public class tuneNextLevel : MonoBehaviour
 		np.pi = new PuzzleInfoConseguirCombo();
 		LoadPuzzleElements(np);
 
-		np.pi.tipo = TipoPuzzle.PuntosEnSegundos;
+		np.pi.tipo = TipoPuzzle.ConseguirCombo;
 		np.pi.ntiles = 50;
 		
 		np.pi.Construir();

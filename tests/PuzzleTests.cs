@@ -148,6 +148,7 @@ public class PuzzleTests
 	public void J27_ConseguirComboShowsTheShrinkingComboAndWinsAtThree()
 	{
 		PuzzleInfoConseguirCombo pi = Assert.IsType<PuzzleInfoConseguirCombo>(Play.Puzzle(TipoPuzzle.ConseguirCombo));
+		Assert.Equal(TipoPuzzle.ConseguirCombo, pi.tipo);
 		Play.Run("frames 160");
 		Play.Set(5, MoebColor.red);
 		Play.Run("frames 40");
