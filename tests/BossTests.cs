@@ -43,7 +43,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J23_BossThrowsCannonsFireWithTheRightCubesAndEachHitCostsALifeToTheWin()
+	public void BossThrowsCannonsFireWithTheRightCubesAndEachHitCostsALifeToTheWin()
 	{
 		Assert.IsType<PuzzleInfoPatronesMochila>(Play.Pi);
 		PuzzleInfoPatronesMochila pi = Puzzle();

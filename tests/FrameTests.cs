@@ -5,7 +5,7 @@ using Xunit;
 public class FrameTests
 {
 	[Fact]
-	public void J1_PreloadPlaysMusicShowsTheSplashAndLoadsTheTitleAfterASecond()
+	public void PreloadPlaysMusicShowsTheSplashAndLoadsTheTitleAfterASecond()
 	{
 		Play.Start(0);
 		string shown = Play.Run("frames 1", "show");
@@ -19,7 +19,7 @@ public class FrameTests
 	}
 
 	[Fact]
-	public void J2_ReturnInThePreloadGoesToTheHub()
+	public void ReturnInThePreloadGoesToTheHub()
 	{
 		Play.Start(0);
 		Assert.Contains("scene 2 hub", Play.Run("press return"));
@@ -27,7 +27,7 @@ public class FrameTests
 	}
 
 	[Fact]
-	public void J3_TitleSlidesInShowsABlinkingStartAndReturnLoadsTheHub()
+	public void TitleSlidesInShowsABlinkingStartAndReturnLoadsTheHub()
 	{
 		Play.Start(1);
 		Assert.Contains("label title at (242, -6", Play.Run("frames 1", "show"));

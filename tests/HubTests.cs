@@ -13,7 +13,7 @@ public class HubTests
 	static tileMovement Under() { return Tiles().OrderBy(t => Vector3.Distance(t.transform.position, Prota.position)).First(); }
 
 	[Fact]
-	public void J6_WalkRelativeToTheCameraWhichOrbitsAndZoomsWithinBounds()
+	public void WalkRelativeToTheCameraWhichOrbitsAndZoomsWithinBounds()
 	{
 		Play.Start(2);
 		string run = Play.Run("hold d", "frames 10", "release d");
@@ -34,7 +34,7 @@ public class HubTests
 	}
 
 	[Fact]
-	public void J7_FloorSettlesGlowsTakesTheDoorsColourGrowsAheadAndDropsBehind()
+	public void FloorSettlesGlowsTakesTheDoorsColourGrowsAheadAndDropsBehind()
 	{
 		Play.Start(2);
 		Assert.Equal(40, Tiles().Count(t => !t.portaTile));
@@ -67,7 +67,7 @@ public class HubTests
 	}
 
 	[Fact]
-	public void J8_DoorPlatformGlowsUnderThePlayerTheDoorFadesAndTheNpcSpeaksNearby()
+	public void DoorPlatformGlowsUnderThePlayerTheDoorFadesAndTheNpcSpeaksNearby()
 	{
 		Play.Start(2);
 		Play.Run("frames 1");
@@ -96,7 +96,7 @@ public class HubTests
 	}
 
 	[Fact]
-	public void J9_KeypadMarksLevelsDoneAndClearsThemAndRReloadsTheHub()
+	public void KeypadMarksLevelsDoneAndClearsThemAndRReloadsTheHub()
 	{
 		Play.Start(2);
 		Play.Run("frames 1");
@@ -112,7 +112,7 @@ public class HubTests
 	}
 
 	[Fact]
-	public void J10_EnteringADoorBuildsItsPuzzleLoadsTheLevelAndReturnsToTheDoor()
+	public void EnteringADoorBuildsItsPuzzleLoadsTheLevelAndReturnsToTheDoor()
 	{
 		Play.Start(2);
 		Play.Run("hold d", "frames 100", "release d");
@@ -137,7 +137,7 @@ public class HubTests
 	static string[] Icons(string shown) { return IconLines(shown).Select(l => l.Split(' ')[1]).ToArray(); }
 
 	[Fact]
-	public void J11_BackpackHudAddsPopsWithAShrinkAndPicksANewObjective()
+	public void BackpackHudAddsPopsWithAShrinkAndPicksANewObjective()
 	{
 		Play.Start(2);
 		Play.Run("frames 1");

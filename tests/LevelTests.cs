@@ -4,7 +4,7 @@ using Xunit;
 public class LevelTests
 {
 	[Fact]
-	public void J12_RingIsTwistedAndPlacesThePlayerOnBothFaces()
+	public void RingIsTwistedAndPlacesThePlayerOnBothFaces()
 	{
 		Play.Start(3);
 		CreateMoeb cm = Play.Find<CreateMoeb>();
@@ -25,7 +25,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J17_AStackOfThreeOfOneColourClears()
+	public void AStackOfThreeOfOneColourClears()
 	{
 		RecordingPuzzle pi = Play.Level();
 		tileCube tile = Play.Tile(20);

@@ -7,7 +7,7 @@ public class PlayerTests
 {
 
 	[Fact]
-	public void J13_RunsAlongTheStripJumpsOneCubeStepsIsBlockedByHigherAndTurns()
+	public void RunsAlongTheStripJumpsOneCubeStepsIsBlockedByHigherAndTurns()
 	{
 		Play.Level();
 		Play.Tile(3).AddCubeTop(MoebColor.red);
@@ -31,7 +31,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J14_GroundPoundKnocksTheCubeUnderfootThroughAfterAShortWhile()
+	public void GroundPoundKnocksTheCubeUnderfootThroughAfterAShortWhile()
 	{
 		Play.Level();
 		Play.Tile(0).AddCubeTop(MoebColor.red);
@@ -46,7 +46,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J15_PickUpTakesTheNeighbourAtFootHeightOrCannot()
+	public void PickUpTakesTheNeighbourAtFootHeightOrCannot()
 	{
 		Play.Level();
 		Play.Tile(1).AddCubeTop(MoebColor.yellow);
@@ -61,7 +61,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J16_DropPlacesTheTopCubeUnderfootWithItsSound()
+	public void DropPlacesTheTopCubeUnderfootWithItsSound()
 	{
 		Play.Level();
 		Play.Bag.Push(MoebColor.green);
@@ -109,7 +109,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J18_NewRandomCubesComeOnlyWhereThePuzzleAsksForThem()
+	public void NewRandomCubesComeOnlyWhereThePuzzleAsksForThem()
 	{
 		Play.Start(3);
 		Play.Pi.tiempoGeneracionRandom = 1;
@@ -122,7 +122,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J19_BackpackHudShowsTheIconsTopOneGrowingOnPushAndShrinkingOnPop()
+	public void BackpackHudShowsTheIconsTopOneGrowingOnPushAndShrinkingOnPop()
 	{
 		Play.Level();
 		Play.Bag.Push(MoebColor.red);
@@ -141,7 +141,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J20_LevelCameraOrbitsAndZoomsWithinBounds()
+	public void LevelCameraOrbitsAndZoomsWithinBounds()
 	{
 		Play.Level();
 		Transform cam = GameObject.Find("Camera").transform;
@@ -155,7 +155,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J21_WinOrGiveUpPlaysItsAnimationThenFadesBackToTheHub()
+	public void WinOrGiveUpPlaysItsAnimationThenFadesBackToTheHub()
 	{
 		RecordingPuzzle pi = Play.Level();
 		pi.won = true;
@@ -176,7 +176,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J28_AnRpcColourShowsTheHeldCubeHalfSeeThrough()
+	public void AnRpcColourShowsTheHeldCubeHalfSeeThrough()
 	{
 		Play.Level();
 		Play.Run("send Prota FesCoses 2");

@@ -8,7 +8,7 @@ public class PuzzleTests
 	static int Cubes(MoebColor c) { return Object.FindObjectsOfType(typeof(ColorCube)).Count(o => ((ColorCube)o).getColor() == c); }
 
 	[Fact]
-	public void J22_ElimPiezasScattersASolvableSetAndIsWonWhenAllAreCleared()
+	public void ElimPiezasScattersASolvableSetAndIsWonWhenAllAreCleared()
 	{
 		PuzzleInfoElimPiezas pi = Assert.IsType<PuzzleInfoElimPiezas>(Play.Puzzle(TipoPuzzle.ElimPiezas));
 		Assert.InRange(pi.npiezasTotal, 2 * 3 + 4, 3 * 3 + 16);
@@ -35,7 +35,7 @@ public class PuzzleTests
 	}
 
 	[Fact]
-	public void J24_AlcanzarLugaresPointsBobShrinkAwayWhenTouchedAndAreCounted()
+	public void AlcanzarLugaresPointsBobShrinkAwayWhenTouchedAndAreCounted()
 	{
 		PuzzleInfoAlcanzarLugares pi = Assert.IsType<PuzzleInfoAlcanzarLugares>(Play.Puzzle(TipoPuzzle.AlcanzarLugares));
 		GameObject[] points = GameObject.FindGameObjectsWithTag("puntos_alcanzar");
@@ -56,7 +56,7 @@ public class PuzzleTests
 	}
 
 	[Fact]
-	public void J25_ObjetivosCountsSetsOfTheTargetColourAndFailsEverySevenSeconds()
+	public void ObjetivosCountsSetsOfTheTargetColourAndFailsEverySevenSeconds()
 	{
 		PuzzleInfoObjetivos pi = Assert.IsType<PuzzleInfoObjetivos>(Play.Puzzle(TipoPuzzle.Objetivos));
 		Play.Run("frames 160");
@@ -103,7 +103,7 @@ public class PuzzleTests
 	}
 
 	[Fact]
-	public void J26_PuntosEnSegundosScoresDoublesQuickSetsAndWinsOrRunsOutOfTime()
+	public void PuntosEnSegundosScoresDoublesQuickSetsAndWinsOrRunsOutOfTime()
 	{
 		PuzzleInfoPuntosEnSegundos pi = Assert.IsType<PuzzleInfoPuntosEnSegundos>(Play.Puzzle(TipoPuzzle.PuntosEnSegundos));
 		Assert.InRange(pi.puntosAlcanzar, 20, 59);
@@ -145,7 +145,7 @@ public class PuzzleTests
 	}
 
 	[Fact]
-	public void J27_ConseguirComboShowsTheShrinkingComboAndWinsAtThree()
+	public void ConseguirComboShowsTheShrinkingComboAndWinsAtThree()
 	{
 		PuzzleInfoConseguirCombo pi = Assert.IsType<PuzzleInfoConseguirCombo>(Play.Puzzle(TipoPuzzle.ConseguirCombo));
 		Assert.Equal(TipoPuzzle.ConseguirCombo, pi.tipo);

@@ -8,7 +8,7 @@ public class TitleTests
 	static int Cubes() { return Object.FindObjectsOfType(typeof(ColorCube)).Length; }
 
 	[Fact]
-	public void J4_TitleRingSeedsCubesAtStartAndEveryFiveSecondsAndRunsClear()
+	public void TitleRingSeedsCubesAtStartAndEveryFiveSecondsAndRunsClear()
 	{
 		Play.Start(1);
 		Assert.Contains("sound clear_", Play.Run("frames 1"));
@@ -28,7 +28,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J5_RunnerGoesRoundTheRingWithItsMarkerFloatingAboveTheStacks()
+	public void RunnerGoesRoundTheRingWithItsMarkerFloatingAboveTheStacks()
 	{
 		Play.Start(1);
 		CreateMoeb cm = Play.Find<CreateMoeb>();
