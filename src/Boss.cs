@@ -111,7 +111,7 @@ public class Boss : MonoBehaviour {
 		for (int i=0; i<cubosacomer.Count; i++) {
 				GameObject c = (GameObject)cubosacomer [i];
 				if (Vector3.Distance (c.transform.position, this.transform.position) < 0.2f) {
-						Destroy ((Object)cubosacomer [i]);
+						Destroy (c);
 						cubosacomer.RemoveAt (i);
 						i--;
 				} else

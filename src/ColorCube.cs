@@ -37,8 +37,7 @@ public class ColorCube : MonoBehaviour {
 			return new Color(242/255f, 199/255f, 36/255f);
 		default:
 			// Any value not listed above yields a default Color with every component zero.
-			Color c = new Color();
-			return c;
+			return new Color();
 		}
 	}
 	

@@ -81,12 +81,8 @@ public class CreateMoeb : MonoBehaviour {
 	/// </summary>
 	public virtual bool AreWeInTop(float pos_lin) {
 		bool dejarTop = false;
-		float pos_aux = pos_lin;
 		if (!(pos_lin < (this.ncubes*this.lado))) {
 			dejarTop = !dejarTop;
-			while (pos_aux >= (this.ncubes*this.lado)) {
-				pos_aux -= (this.ncubes*this.lado);
-			}
 		}
 		return dejarTop;
 
@@ -104,7 +100,6 @@ public class CreateMoeb : MonoBehaviour {
 		int ncubcalc = this.CalculaNumCub(poslin);
 
 
-		float distcub = (ncubcalc * this.lado) - poslin;
 		float distcub2 = poslin - (ncubcalc * this.lado);
         
 		int cub1;
@@ -139,8 +134,6 @@ public class CreateMoeb : MonoBehaviour {
 		float poslin_aux = this.ArreglarPoslin(poslin);
 		
 		int ncubcalc = this.CalculaNumCub (poslin_aux);
-        
-		float distcub = ((ncubcalc * this.lado) - poslin_aux);
         
 		float distcub2 = (poslin_aux - (ncubcalc * this.lado));
         

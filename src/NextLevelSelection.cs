@@ -76,7 +76,7 @@ public class NextLevelSelection : MonoBehaviour {
 			float transparency = this.time_fading;
 			
 			Color temp = GUI.color;
-			GUI.color = temp = new Color(temp.r, temp.g, temp.b, transparency);
+			GUI.color = new Color(temp.r, temp.g, temp.b, transparency);
 			
 			GUI.DrawTexture(new Rect(0,0,Screen.width, Screen.height), this.fade_img);
 		}
@@ -84,7 +84,7 @@ public class NextLevelSelection : MonoBehaviour {
 			float transparency = 1 - this.time_fading;
 			
 			Color temp = GUI.color;
-			GUI.color = temp = new Color(temp.r, temp.g, temp.b, transparency);
+			GUI.color = new Color(temp.r, temp.g, temp.b, transparency);
 			
 			GUI.DrawTexture(new Rect(0,0,Screen.width, Screen.height), this.fade_img);
 		}
@@ -92,7 +92,7 @@ public class NextLevelSelection : MonoBehaviour {
 			float transparency = 1;
 			
 			Color temp = GUI.color;
-			GUI.color = temp = new Color(temp.r, temp.g, temp.b, transparency);
+			GUI.color = new Color(temp.r, temp.g, temp.b, transparency);
 		}
 
 	}

@@ -136,9 +136,6 @@ public class ColocaProta : MonoBehaviour {
 		old_pos=pos_lin;
 		if(atravesable){
 			tileCube tile = (tileCube)cm.cubes[numcub].GetComponent (typeof(tileCube));
-			int numcuboposada = top ? tile.zeroIndex : tile.cubeStack.Count - tile.zeroIndex;
-			// This value is not read further in this method.
-			numcuboposada = Mathf.Max(numcuboposada, 3) + 2; 
 			height_terra = tile.cubeHeigth;
 			int num_cubs=0;
 			if(!top) num_cubs=tile.getNumCubsTop();
@@ -547,14 +544,14 @@ public class ColocaProta : MonoBehaviour {
 				bool vaig_borrar=false;
 				if(top){
 					if(tl.zeroIndex>0){
-						Ncolor =(MoebColor)(((ColorCube)((GameObject)tl.cubeStack[0]).GetComponent(typeof(ColorCube))).getColor());
+						Ncolor =((ColorCube)((GameObject)tl.cubeStack[0]).GetComponent(typeof(ColorCube))).getColor();
 						vaig_borrar=true;
 						tl.zeroIndex=tl.zeroIndex - 1;
 					}
 				}else{
 					if(tl.zeroIndex<tl.cubeStack.Count){ 
 						vaig_borrar=true;
-						Ncolor = (MoebColor)(((ColorCube)((GameObject)tl.cubeStack[tl.cubeStack.Count-1]).GetComponent(typeof(ColorCube))).getColor());
+						Ncolor = ((ColorCube)((GameObject)tl.cubeStack[tl.cubeStack.Count-1]).GetComponent(typeof(ColorCube))).getColor();
 						tl.zeroIndex=tl.zeroIndex + 1;
 					}
 				}

@@ -121,7 +121,7 @@ public class genTilesPorta : MonoBehaviour {
 		
 		// PlayerPrefs.GetInt returns 0 for a missing key, so unsaved levels count as not
 		// completed.
-		completed = PlayerPrefs.GetInt(id)==1 ? true : false;
+		completed = PlayerPrefs.GetInt(id)==1;
 		if(completed){
 			foreach (GameObject actual in tiles) {
 				actual.SendMessage("setPortaColor",color);

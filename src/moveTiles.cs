@@ -17,7 +17,6 @@ public class moveTiles : MonoBehaviour
 	{
 		prota = GameObject.Find("Prota");
 
-		GameObject insT = null;
 		// Row widths are 2, 4, 6, 8 tiles, mirrored in front of and behind Prota. (radiTiles-i)/2
 		// is integer division: with i=2 the row sits 0.5+3 = 3.5 tile widths ahead, and with i=8
 		// it sits 0.5 ahead.
@@ -27,11 +26,11 @@ public class moveTiles : MonoBehaviour
 			// the two tiles sit at -0.5 and +0.5 widths.
 			Vector3 posTile = prota.transform.position + (prota.transform.forward * tile.transform.localScale.x * (0.5f + (radiTiles-i)/2)) - (prota.transform.right * tile.transform.localScale.x * (0.5f + i/2 -1));
 			for (int j = 0; j < i; j++)
-				insT = (GameObject)Instantiate(tile, posTile + prota.transform.right * tile.transform.localScale.x * j + new Vector3(0, Random.Range(-5.0f, -1.0f), 0), transform.rotation);
+				Instantiate(tile, posTile + prota.transform.right * tile.transform.localScale.x * j + new Vector3(0, Random.Range(-5.0f, -1.0f), 0), transform.rotation);
 				
 			posTile = prota.transform.position - (prota.transform.forward * tile.transform.localScale.x * (0.5f + (radiTiles-i)/2)) - (prota.transform.right * tile.transform.localScale.x * (0.5f + i/2 -1));
 			for (int j = 0; j < i; j++)
-				insT = (GameObject)Instantiate(tile, posTile + prota.transform.right * tile.transform.localScale.x * j + new Vector3(0, Random.Range(-5.0f, -1.0f), 0), transform.rotation);
+				Instantiate(tile, posTile + prota.transform.right * tile.transform.localScale.x * j + new Vector3(0, Random.Range(-5.0f, -1.0f), 0), transform.rotation);
 		}
 	}
 

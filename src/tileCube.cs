@@ -236,7 +236,7 @@ public class tileCube : MonoBehaviour
         if (zeroIndex + index < cubeStack.Count && zeroIndex + index >= 0 && blockedTime <= 0)
         {
             GameObject g = cubeStack[zeroIndex + index] as GameObject;
-            return (MoebColor)((ColorCube)g.GetComponent(typeof(ColorCube))).getColor();
+            return ((ColorCube)g.GetComponent(typeof(ColorCube))).getColor();
         }
         return (MoebColor)(-1);
     }
