@@ -33,8 +33,9 @@ public class animNPC : MonoBehaviour {
 		transform.position = position;
 		
 		
-		// Text shows only when the player is within 5 units and its state enum value is 2 or less.
-		if(Vector3.Distance(prota.transform.position, transform.position) < 5 && (int)prota.GetComponent<protaMovement>().state <= 2)
+		// Text shows only when the player is within 5 units and is idle, running or reaching for a
+		// knob; it hides once a door starts to open.
+		if(Vector3.Distance(prota.transform.position, transform.position) < 5 && prota.GetComponent<protaMovement>().state <= CubemanAnim.openDoor)
 			text.renderer.active = true;
 		else
 			text.renderer.active = false;

@@ -569,16 +569,16 @@ public class ColocaProta : MonoBehaviour {
 		if (col < 0) col = Random.Range (0, 4);
 		switch (col) {
 		case 0:
-			cubo.renderer.material.SetColor("_Color",new Color(0.9607843f,0.12941177f,0.06666667f));
+			cubo.renderer.material.SetColor("_Color",ColorCube.GetColor(MoebColor.red));
 			break;
 		case 1:
-			cubo.renderer.material.SetColor("_Color",new Color(0.20392157f,0.91764706f,0.33333334f));
+			cubo.renderer.material.SetColor("_Color",ColorCube.GetColor(MoebColor.green));
 			break;
 		case 2:
-			cubo.renderer.material.SetColor("_Color",new Color(0.13725491f,0.2784314f,0.9764706f));
+			cubo.renderer.material.SetColor("_Color",ColorCube.GetColor(MoebColor.blue));
 			break;
 		case 3:
-			cubo.renderer.material.SetColor("_Color",new Color(0.9490196f,0.78039217f,0.14117648f));
+			cubo.renderer.material.SetColor("_Color",ColorCube.GetColor(MoebColor.yellow));
 			break;
 		}
 
