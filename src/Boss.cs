@@ -57,8 +57,8 @@ public class Boss : MonoBehaviour {
 		CreateMoeb cm = (CreateMoeb)FindObjectOfType(typeof(CreateMoeb));
 		ColocaProta cp = (ColocaProta)FindObjectOfType(typeof(ColocaProta));
 		bool top = cm.AreWeInTop(cp.pos_lin);
-		float aux = cm.ArreglarPoslin(cp.pos_lin);
-		int numcub = cm.CalculaNumCub(aux);
+		float rpos_lin = cm.ArreglarPoslin(cp.pos_lin);
+		int numcub = cm.CalculaNumCub(rpos_lin);
 		tileList tl = (tileList)FindObjectOfType (typeof(tileList));
 
 		if (tiempoPonerpiezasActual >= pi.tiempoLanzarCubos) {

@@ -70,8 +70,8 @@ public class PuzzleInfoAlcanzarLugares : PuzzleInfo {
 		// The prefab must carry the "puntos_alcanzar" tag for orienting and for Restart's cleanup.
 		GameObject[] clones = GameObject.FindGameObjectsWithTag("puntos_alcanzar");
 		
-		foreach(GameObject ua in clones){
-			ua.transform.LookAt(centroPuzzle);
+		foreach(GameObject punto in clones){
+			punto.transform.LookAt(centroPuzzle);
 		}
 	}
 	
@@ -84,11 +84,11 @@ public class PuzzleInfoAlcanzarLugares : PuzzleInfo {
 	public override void CreateInitialCubes(){
 		// Order matters. Cubes come first so GeneraPuntos sees their heights, and points must
 		// exist before they are oriented.
-		tileList mt = (tileList)UnityEngine.Object.FindObjectOfType(typeof(tileList));
+		tileList tl = (tileList)UnityEngine.Object.FindObjectOfType(typeof(tileList));
 		
 		if(bloquesInicialesRandom){
 			for(int i = 0; i < dificultad; i++)
-				mt.generaCubes(this.coloresDisponibles);
+				tl.generaCubes(this.coloresDisponibles);
 		}
 		
 		if(npuntosRandom)

@@ -108,8 +108,8 @@ public class ColocaProta : MonoBehaviour {
 	    if (pos_lin>=2*cm.ncubes*cm.lado) pos_lin=pos_lin-2*cm.ncubes*cm.lado;
 		this.transform.rotation = cm.GetRotProta(pos_lin);
 		bool top = cm.AreWeInTop(pos_lin);
-		float aux = cm.ArreglarPoslin(pos_lin); 
-		int numcub = (int)(aux/cm.lado);
+		float rpos_lin = cm.ArreglarPoslin(pos_lin); 
+		int numcub = (int)(rpos_lin/cm.lado);
 		if(old_tile != numcub){
 			int dif=tl.GetDiferenciaAltura(old_tile,numcub,top);
 			// A height step above one cube blocks movement by undoing this frame's move.
@@ -357,28 +357,28 @@ public class ColocaProta : MonoBehaviour {
 	public void ColocarCuboDebajo(){
 
 		if(mochilaCubes.Size() > 0){
-			int aux = (int)cm.ArreglarPoslin(pos_lin); 
-			int numcub = cm.CalculaNumCub(aux);
+			int rpos_lin = (int)cm.ArreglarPoslin(pos_lin); 
+			int numcub = cm.CalculaNumCub(rpos_lin);
 			bool top =  cm.AreWeInTop(pos_lin);
 			int numAlturaPlaceHolder = 0;
 			//serveix per saber per on posarem consideran un índex 0 en el nostre cub
-			tileCube tl = (tileCube)this.tl.tiles[numcub].GetComponent(typeof(tileCube));
+			tileCube tc = (tileCube)this.tl.tiles[numcub].GetComponent(typeof(tileCube));
 			//posem el cub a sota del nostre peu
 			if(!top){
-				numAlturaPlaceHolder = tl.getTopIndex(); 
+				numAlturaPlaceHolder = tc.getTopIndex(); 
 				numAlturaPlaceHolder ++;
 				// An empty top side gives index 0; an empty bottom side gives -1.
-				if(tl.zeroIndex == tl.cubeStack.Count) numAlturaPlaceHolder = 0;
+				if(tc.zeroIndex == tc.cubeStack.Count) numAlturaPlaceHolder = 0;
 			}
 			else{
-				numAlturaPlaceHolder = tl.getBotIndex(); 
+				numAlturaPlaceHolder = tc.getBotIndex(); 
 				numAlturaPlaceHolder --;
-				if(tl.zeroIndex == 0) numAlturaPlaceHolder = -1;
+				if(tc.zeroIndex == 0) numAlturaPlaceHolder = -1;
 			}
 
 			MoebColor c = (MoebColor)mochilaCubes.Pop ();
 			
-			tl.AddCubePosRel(c,numAlturaPlaceHolder); 
+			tc.AddCubePosRel(c,numAlturaPlaceHolder); 
 			ReprodSonidoPonerPieza(c);
 			posarcub=true;
 
@@ -393,23 +393,23 @@ public class ColocaProta : MonoBehaviour {
 		
 		if(!mochilaCubes.IsFull() && !posarcub && !agafacub){
 			
-			int aux = (int)cm.ArreglarPoslin(pos_lin); 
-			int numcub = cm.CalculaNumCub(aux);
+			int rpos_lin = (int)cm.ArreglarPoslin(pos_lin); 
+			int numcub = cm.CalculaNumCub(rpos_lin);
 			bool top =  cm.AreWeInTop(pos_lin);
 			
 			int numAltura=0;
-			tileCube tl = (tileCube)this.tl.tiles[numcub].GetComponent(typeof(tileCube));
+			tileCube tc = (tileCube)this.tl.tiles[numcub].GetComponent(typeof(tileCube));
 			
 			int mult_height=0;
 			
 			if(!top){
-				numAltura = tl.getTopIndex(); 
-				if(tl.zeroIndex == tl.cubeStack.Count) numAltura = -1;
+				numAltura = tc.getTopIndex(); 
+				if(tc.zeroIndex == tc.cubeStack.Count) numAltura = -1;
 				mult_height=1;
 			}
 			else{
-				numAltura = tl.getBotIndex(); 
-				if(tl.zeroIndex == 0) numAltura = 0;
+				numAltura = tc.getBotIndex(); 
+				if(tc.zeroIndex == 0) numAltura = 0;
 				mult_height=-1;
 				
 			}
@@ -527,32 +527,32 @@ public class ColocaProta : MonoBehaviour {
 		// between the two faces, knocking the cube nearest the player across.
 		if(copdecul && copdecul_temps>=0.18f){
 			bool top =false;
-			float xx=pos_lin;
+			float rpos_lin=pos_lin;
 			
 			if(pos_lin>= cm.ncubes*cm.lado){
 				
 				top=!top;
-				while(xx>= cm.ncubes*cm.lado) xx=xx- cm.ncubes*cm.lado;
+				while(rpos_lin>= cm.ncubes*cm.lado) rpos_lin=rpos_lin- cm.ncubes*cm.lado;
 			}
 			
-			int numcub = (int)(xx / cm.lado);
+			int numcub = (int)(rpos_lin / cm.lado);
 			
-			tileCube tl = (tileCube)cm.cubes[numcub].GetComponent(typeof(tileCube)); 
+			tileCube tc = (tileCube)cm.cubes[numcub].GetComponent(typeof(tileCube)); 
 			
-			if(tl.cubeStack.Count>0){
+			if(tc.cubeStack.Count>0){
 				MoebColor Ncolor = 0;
 				bool vaig_borrar=false;
 				if(top){
-					if(tl.zeroIndex>0){
-						Ncolor =((ColorCube)((GameObject)tl.cubeStack[0]).GetComponent(typeof(ColorCube))).getColor();
+					if(tc.zeroIndex>0){
+						Ncolor =((ColorCube)((GameObject)tc.cubeStack[0]).GetComponent(typeof(ColorCube))).getColor();
 						vaig_borrar=true;
-						tl.zeroIndex=tl.zeroIndex - 1;
+						tc.zeroIndex=tc.zeroIndex - 1;
 					}
 				}else{
-					if(tl.zeroIndex<tl.cubeStack.Count){ 
+					if(tc.zeroIndex<tc.cubeStack.Count){ 
 						vaig_borrar=true;
-						Ncolor = ((ColorCube)((GameObject)tl.cubeStack[tl.cubeStack.Count-1]).GetComponent(typeof(ColorCube))).getColor();
-						tl.zeroIndex=tl.zeroIndex + 1;
+						Ncolor = ((ColorCube)((GameObject)tc.cubeStack[tc.cubeStack.Count-1]).GetComponent(typeof(ColorCube))).getColor();
+						tc.zeroIndex=tc.zeroIndex + 1;
 					}
 				}
 				if(vaig_borrar)ReprodSonidoGolpePieza(Ncolor);

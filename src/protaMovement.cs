@@ -17,9 +17,9 @@ public class protaMovement : MonoBehaviour
 		
 		virtual public void Start()
 		{
-			NextLevelSelection SLS = (NextLevelSelection) FindObjectOfType(typeof(NextLevelSelection));
+			NextLevelSelection nls = (NextLevelSelection) FindObjectOfType(typeof(NextLevelSelection));
 			// Restores whatever NextLevelSelection kept, before the hub hides the puzzle text.
-			SLS.LoadThings();
+			nls.LoadThings();
 			
 			NextPuzzle np = (NextPuzzle)FindObjectOfType(typeof(NextPuzzle));
 			np.gameObject.guiText.enabled = false;
@@ -34,13 +34,13 @@ public class protaMovement : MonoBehaviour
 		/// </summary>
 		virtual public void GoToMoebWorld()
 		{
-			NextLevelSelection SLS = (NextLevelSelection) FindObjectOfType(typeof(NextLevelSelection));
-			SLS.SaveThings();
+			NextLevelSelection nls = (NextLevelSelection) FindObjectOfType(typeof(NextLevelSelection));
+			nls.SaveThings();
 			
 			tuneNextLevel tnext =  (tuneNextLevel)(FindObjectOfType(typeof(tuneNextLevel)));
-			portaNextPuzzle kindOfLevel = (portaNextPuzzle) door.GetComponent(typeof(portaNextPuzzle));
+			portaNextPuzzle portaInfo = (portaNextPuzzle) door.GetComponent(typeof(portaNextPuzzle));
 
-			tnext.CreateNextPuzzle(kindOfLevel.difficulty,kindOfLevel.kindOfLevel);
+			tnext.CreateNextPuzzle(portaInfo.difficulty,portaInfo.kindOfLevel);
 
 			
 			NextPuzzle np = (NextPuzzle)FindObjectOfType(typeof(NextPuzzle));
@@ -58,8 +58,8 @@ public class protaMovement : MonoBehaviour
 			// the fade has finished.
 			if(wantToGoToMoeb)
 			{			
-				NextLevelSelection SLS = (NextLevelSelection) FindObjectOfType(typeof(NextLevelSelection));
-				if(!SLS.fade_in)	Application.LoadLevel(Application.loadedLevel + 1);
+				NextLevelSelection nls = (NextLevelSelection) FindObjectOfType(typeof(NextLevelSelection));
+				if(!nls.fade_in)	Application.LoadLevel(Application.loadedLevel + 1);
 			}
 			else{
 			if (state == CubemanAnim.nextLevel)

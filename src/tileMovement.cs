@@ -54,13 +54,13 @@ public class tileMovement : MonoBehaviour
 				Vector3 targetPos = iPos;
 				targetPos.y = prota.transform.position.y-1;
 				
-				Vector3 jorgeChorra = transform.position;
-				jorgeChorra.y = prota.transform.position.y;
+				Vector3 posAlturaProta = transform.position;
+				posAlturaProta.y = prota.transform.position.y;
 				
 					// Lerp clamps t to 1. An activated tile within 8 horizontal units sits on the
 					// floor, one unit below Prota, and rises partway beyond that.
-					if (activated) transform.position = Vector3.Lerp(iPos, targetPos, maxDist/Vector3.Distance(jorgeChorra, prota.transform.position));
-					else if (Vector3.Distance(jorgeChorra, prota.transform.position) < 3) transform.position = Vector3.Lerp(iPos, targetPos, maxDist*0.5f/Vector3.Distance(jorgeChorra, prota.transform.position));
+					if (activated) transform.position = Vector3.Lerp(iPos, targetPos, maxDist/Vector3.Distance(posAlturaProta, prota.transform.position));
+					else if (Vector3.Distance(posAlturaProta, prota.transform.position) < 3) transform.position = Vector3.Lerp(iPos, targetPos, maxDist*0.5f/Vector3.Distance(posAlturaProta, prota.transform.position));
 					else 
 					{
 						// Otherwise vel grows by 2 per second, so the tile reaches the floor in
@@ -81,10 +81,10 @@ public class tileMovement : MonoBehaviour
 			{
 				Color color = transform.GetChild(0).renderer.material.color;
 				Color currentColor = color;
-				Vector3 jugadorManolo = prota.transform.position;
+				Vector3 posReferencia = prota.transform.position;
 					
-				if (portaTile) jugadorManolo = porta.transform.position;
-				float mag = (transform.position - jugadorManolo).magnitude;
+				if (portaTile) posReferencia = porta.transform.position;
+				float mag = (transform.position - posReferencia).magnitude;
 					// Door tiles measure from their door, with at least 10, so they brighten
 					// steadily.
 					if (portaTile) mag = Mathf.Max(10,Mathf.Pow(mag,3));
@@ -139,9 +139,9 @@ public class tileMovement : MonoBehaviour
 						foreach (GameObject g in portes)
 						{
 							float d = Vector3.Distance(transform.position, g.transform.position);
-							Color lambda = (g.GetComponent(typeof(genTilesPorta)) as genTilesPorta).color;
-							if (lambda.r > 0.01f || lambda.g > 0.01f || lambda.b >= 0.01f)
-							col += (g.GetComponent(typeof(genTilesPorta)) as genTilesPorta).color * dist/(d*1.5f);
+							Color colPorta = (g.GetComponent(typeof(genTilesPorta)) as genTilesPorta).color;
+							if (colPorta.r > 0.01f || colPorta.g > 0.01f || colPorta.b >= 0.01f)
+							col += colPorta * dist/(d*1.5f);
 						}	
 					}
 					
